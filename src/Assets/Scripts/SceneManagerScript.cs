@@ -1,0 +1,63 @@
+using UnityEngine;
+
+public class SceneManagerScript : MonoBehaviour {
+	
+	[System.Serializable]
+	public class CameraInfo {
+		public string msg;
+		public string scene;
+		public bool useTransition;
+	}
+	
+	public string msgStartup;
+	public CameraInfo[] cameraSelector;
+	public string transition;
+	private GameData transitionData;
+	
+	// Use this for initialization
+	void Start () {
+		int i = 0;
+		foreach( CameraInfo tmp in cameraSelector ) {
+			NUBroadcastMessenger<string>.AddListener( tmp.msg, new Callback<string>(SelectCamera));
+			i++;
+		}
+		
+		if( msgStartup != string.Empty ) {
+			NUBroadcastMessenger<string>.Broadcast( msgStartup, msgStartup, MessengerMode.DONT_REQUIRE_LISTENER );
+		}
+	}
+
+	private void SelectCamera(string msg) {
+		CameraInfo selectedCameraInfo = null;
+		foreach( CameraInfo tmp in cameraSelector ) {
+			if( tmp.msg == msg ) {
+				selectedCameraInfo = tmp;
+			}
+		}
+		if( selectedCameraInfo.useTransition ) {
+			if( transition == null ) {
+				Debug.LogWarning("No transition was set in the SceneManagerScript.");
+			}
+			else {
+				transitionData = gameObject.AddComponent<GameData>();
+				transitionData.Open("transition");
+				transitionData.SetValue("level", selectedCameraInfo.scene);
+				transitionData.SetValue("character", FindObjectOfType<GameManager>().GetCharacter().ToString());
+				transitionData.Save();
+				Application.LoadLevel(transition);
+			}
+		}
+		else {
+			if( Application.loadedLevelName != selectedCameraInfo.scene ) {
+				Application.LoadLevel(selectedCameraInfo.scene);
+			}
+		}
+	}
+	
+	void OnDestroy()	
+	{
+		foreach( CameraInfo tmp in cameraSelector ) {
+			NUBroadcastMessenger<string>.RemoveListener(tmp.msg, new Callback<string>(SelectCamera));
+		}
+	}
+}

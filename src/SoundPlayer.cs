@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SoundPlayer : MonoBehaviour
+{
+	public void PlaySound( string path )
+	{
+        SoundManager.Instance.Play(path);
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+
+
+public class Target : MonoBehaviour
+{
+	public Transform target_obj = null;
+	private float Rotate_speed = 30.0f;
+	
+	void Update()
+	{
+		Vector3 targetPos = (target_obj.position - transform.position);
+		
+		Quaternion rotation = Quaternion.LookRotation(targetPos);
+		transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Rotate_speed * Time.deltaTime);
+		
+		// Used for in-editor raycast debugging
+		Debug.DrawRay(transform.position, targetPos, Color.green);
+		
+	}
+}
