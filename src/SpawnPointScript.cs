@@ -1,10 +1,5 @@
 using UnityEngine;
 
-interface IslandTriggerInterface
-{
-	void TriggerMessage( string message );
-}
-
 [RequireComponent(typeof(ActionManager))]
 public class SpawnPointScript : MonoBehaviour, IslandTriggerInterface
 {

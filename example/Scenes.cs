@@ -1,0 +1,58 @@
+using System;
+using UnityEngine;
+
+// The scenes and prefabs the game loads, built as the Unity editor would have laid them out:
+// each first-commit script on the object it belongs to, with the children and fields it looks up.
+public static partial class Scenes
+{
+	public static void Register()
+	{
+		Engine.Scene("MainMenu", MainMenu);
+	}
+
+	static GameObject Node(string name, Transform parent, params Type[] components)
+	{
+		GameObject go = new GameObject(name, components);
+		go.transform.parent = parent;
+		return go;
+	}
+
+	static GameObject Label(string name, Transform parent, string text)
+	{
+		GameObject go = Node(name, parent, typeof(UILabel));
+		go.GetComponent<UILabel>().text = text;
+		return go;
+	}
+
+	// An NGUI button: a sprite with a collider to take touches, and its caption.
+	static GameObject Button(string name, Transform parent, string caption)
+	{
+		GameObject go = Node(name, parent, typeof(UISprite), typeof(BoxCollider), typeof(UIButton));
+		Label("Label", go.transform, caption);
+		return go;
+	}
+
+	static void OnClick(GameObject button, MonoBehaviour target, string method)
+	{
+		button.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+	}
+
+	static GameObject MainCamera(Vector3 position)
+	{
+		GameObject camera = Node("Main Camera", null, typeof(Camera), typeof(AudioListener));
+		camera.tag = "MainCamera";
+		camera.transform.position = position;
+		return camera;
+	}
+
+	static void MainMenu()
+	{
+		MainCamera(new Vector3(0, 1, -10));
+		Node("GameManager", null, typeof(GameManager));
+		GameObject menu = Node("MainMenu", null, typeof(MainMenuManager));
+		GameObject gameCenter = Button("GameCenterButton", menu.transform, "Achievements");
+		OnClick(gameCenter, gameCenter.AddComponent<GameCenter>(), "OnGameCenterPressed");
+		Button("ParentButton", menu.transform, "Parents");
+		Button("MovieButton", menu.transform, "Movie").AddComponent<PlayMovie>();
+	}
+}

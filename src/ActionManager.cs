@@ -1,0 +1,9 @@
+using UnityEngine;
+
+// Declared with the members its callers use; issue 4 fills it.
+public class ActionManager : MonoBehaviour
+{
+	public void SetCharacter(EnemyScript character)
+	{
+	}
+}

@@ -1,0 +1,54 @@
+using System;
+using System.IO;
+using System.Xml;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts the game as the host does, on a new save folder, and reads what it printed.
+public abstract class GameTest : IDisposable
+{
+	protected readonly string SaveFolder = Path.Combine(Path.GetTempPath(), "turret-test-" + Guid.NewGuid().ToString("N"));
+
+	protected void Start()
+	{
+		Engine.Reset();
+		Engine.Output = null;
+		Engine.PersistentDataPath = SaveFolder;
+		UnityEngine.Random.InitState(1);
+		Scenes.Register();
+		Engine.LoadLevel("MainMenu");
+	}
+
+	protected static void Run(params string[] commands)
+	{
+		foreach (string command in commands)
+		{
+			Commands.Execute(command);
+		}
+	}
+
+	protected static bool Printed(string line)
+	{
+		return Engine.Lines.Contains(line);
+	}
+
+	// A value saved in one of the game's files under the save folder's gameData/.
+	protected string Saved(string file, string item, string key)
+	{
+		XmlDocument doc = new XmlDocument();
+		doc.Load(Path.Combine(SaveFolder, "gameData", file + ".xml"));
+		XmlNode node = doc.DocumentElement.SelectSingleNode(item + "/" + key);
+		return node == null ? null : node.Attributes["value"].Value;
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		if (Directory.Exists(SaveFolder))
+		{
+			Directory.Delete(SaveFolder, true);
+		}
+	}
+}
