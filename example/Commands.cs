@@ -99,7 +99,7 @@ public static class Commands
 		for (int i = all.Count - 1; i >= 0; i--)
 		{
 			GameObject go = all[i];
-			if (go.activeInHierarchy && Engine.MatchesPath(go, name))
+			if (go.activeInHierarchy && Matches(go.transform, name.Split('/'), name.Split('/').Length - 1))
 			{
 				Collider c = go.GetComponent<Collider>();
 				if (!button || (c != null && c.enabled))
@@ -110,6 +110,12 @@ public static class Commands
 		}
 		Engine.Print("host", "no " + (button ? "button" : "object") + " " + name);
 		return null;
+	}
+
+	// Names match with or without the "(Clone)" that Instantiate adds.
+	static bool Matches(Transform t, string[] path, int last)
+	{
+		return last < 0 || (t != null && t.name.Replace("(Clone)", "") == path[last].Replace("(Clone)", "") && Matches(t.parent, path, last - 1));
 	}
 
 	public static void Show()
@@ -125,6 +131,12 @@ public static class Commands
 
 	static string Path(Transform t)
 	{
-		return t.parent == null ? t.name : t.parent.name + "/" + t.name;
+		string path = t.name;
+		for (int i = 0; i < 2 && t.parent != null; i++)
+		{
+			t = t.parent;
+			path = t.name + "/" + path;
+		}
+		return path;
 	}
 }

@@ -44,15 +44,4 @@ public static partial class Scenes
 		camera.transform.position = position;
 		return camera;
 	}
-
-	static void MainMenu()
-	{
-		MainCamera(new Vector3(0, 1, -10));
-		Node("GameManager", null, typeof(GameManager));
-		GameObject menu = Node("MainMenu", null, typeof(MainMenuManager));
-		GameObject gameCenter = Button("GameCenterButton", menu.transform, "Achievements");
-		OnClick(gameCenter, gameCenter.AddComponent<GameCenter>(), "OnGameCenterPressed");
-		Button("ParentButton", menu.transform, "Parents");
-		Button("MovieButton", menu.transform, "Movie").AddComponent<PlayMovie>();
-	}
 }

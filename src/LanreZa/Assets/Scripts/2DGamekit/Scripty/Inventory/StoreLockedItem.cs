@@ -1,9 +1,12 @@
 using UnityEngine;
 
-// Declared with the members its callers use; issue 3 fills it.
+// Greys its widget out while the store item is locked.
 public class StoreLockedItem : MonoBehaviour
 {
+	public Color lockedColor = new Color(0.5f, 0.5f, 0.5f, 1.0f);
+
 	public void Lock(InventoryItemPermanent.StoreStateEnum state)
 	{
+		GetComponent<UIWidget>().color = state == InventoryItemPermanent.StoreStateEnum.Locked ? lockedColor : Color.white;
 	}
 }
