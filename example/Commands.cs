@@ -49,11 +49,13 @@ public static class Commands
 				break;
 			case "tap":
 			case "swipe":
+				List<GameObject> touched = new List<GameObject>();
 				for (int i = 1; i < words.Length; i++)
 				{
-					GameObject target = Find(words[i], false);
+					GameObject target = Find(words[i], false, touched);
 					if (target != null && Camera.main != null)
 					{
+						touched.Add(target);
 						Finger(true, Camera.main.WorldToScreenPoint(Centre(target)));
 					}
 				}
@@ -92,14 +94,20 @@ public static class Commands
 		return c != null ? c.bounds.center : go.transform.position;
 	}
 
-	// The newest active object with that name (or path end); a button needs an enabled collider.
 	public static GameObject Find(string name, bool button)
+	{
+		return Find(name, button, new List<GameObject>());
+	}
+
+	// The newest active object with that name (or path end), other than those passed over; a
+	// button needs an enabled collider.
+	static GameObject Find(string name, bool button, List<GameObject> passOver)
 	{
 		List<GameObject> all = Engine.SceneObjects();
 		for (int i = all.Count - 1; i >= 0; i--)
 		{
 			GameObject go = all[i];
-			if (go.activeInHierarchy && Matches(go.transform, name.Split('/'), name.Split('/').Length - 1))
+			if (go.activeInHierarchy && !passOver.Contains(go) && Matches(go.transform, name.Split('/'), name.Split('/').Length - 1))
 			{
 				Collider c = go.GetComponent<Collider>();
 				if (!button || (c != null && c.enabled))

@@ -11,6 +11,7 @@ public static class Program
 	{
 		string save = Environment.GetEnvironmentVariable("TURRET_SAVE");
 		Engine.PersistentDataPath = string.IsNullOrEmpty(save) ? Path.Combine(Environment.CurrentDirectory, "save") : save;
+		Engine.RealTime = true;
 		Scenes.Register();
 		Engine.LoadLevel("MainMenu");
 		TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In;

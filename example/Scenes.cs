@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 
 // The scenes and prefabs the game loads, built as the Unity editor would have laid them out:
@@ -8,6 +9,17 @@ public static partial class Scenes
 	public static void Register()
 	{
 		Engine.Scene("MainMenu", MainMenu);
+		Engine.Scene("Transition", Transition);
+		Engine.Scene(GameLevel, Level);
+		foreach (FieldInfo field in typeof(StageLib).GetFields(BindingFlags.Static | BindingFlags.NonPublic))
+		{
+			foreach (string level in field.GetValue(null) as string[] ?? new string[0])
+			{
+				string name = level;
+				Engine.Scene(name, () => Island(name));
+			}
+		}
+		Prefabs();
 	}
 
 	static GameObject Node(string name, Transform parent, params Type[] components)

@@ -33,6 +33,8 @@ namespace UnityEngine
 		public static string PersistentDataPath = System.IO.Path.Combine(Environment.CurrentDirectory, "save");
 		public static string ResourcesPath = System.IO.Path.Combine(AppContext.BaseDirectory, "Assets", "Resources");
 		public static bool QuitRequested;
+		// With RealTime, Run paces frames by the wall clock, as a phone runs them.
+		public static bool RealTime;
 
 		class InvokeEntry
 		{
@@ -125,8 +127,13 @@ namespace UnityEngine
 
 		public static void Run(float seconds, float dt = 1.0f / 30.0f)
 		{
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 			for (float t = 0; t < seconds - 0.0001f; t += dt)
 			{
+				if (RealTime && clock.Elapsed.TotalSeconds < t)
+				{
+					System.Threading.Thread.Sleep(TimeSpan.FromSeconds(t - clock.Elapsed.TotalSeconds));
+				}
 				Step(dt);
 				if (QuitRequested)
 				{

@@ -94,7 +94,8 @@ namespace UnityEngine
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
 			if (!ReferenceEquals(go, null))
 			{
-				go.transform.root.gameObject.m_kept = true;
+				// as in Unity, only a root object is kept: a child goes with its parent
+				go.m_kept = true;
 			}
 		}
 

@@ -21,6 +21,31 @@ public abstract class GameTest : IDisposable
 		Engine.LoadLevel("MainMenu");
 	}
 
+	// From the main menu through the store (clicking what is given on the powerup screen) into a
+	// run, up to the countdown.
+	protected void StartRun(params string[] powerupScreenClicks)
+	{
+		Start();
+		Run("wait 1", "click BonusDialog/OK", "click PlayButton", "click NextButton", "click NextButton", "wait 0.2");
+		Run(powerupScreenClicks);
+		Run("click PowerupScreen/PlayButton", "wait 0.5");
+	}
+
+	protected static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	protected static GameManager Game
+	{
+		get { return Find<GameManager>(); }
+	}
+
+	protected static string Text(string path)
+	{
+		return Commands.Find(path, false).GetComponent<UILabel>().text;
+	}
+
 	protected static void Run(params string[] commands)
 	{
 		foreach (string command in commands)

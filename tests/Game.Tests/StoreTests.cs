@@ -3,16 +3,6 @@ using Xunit;
 
 public class StoreTests : GameTest
 {
-	GameManager Game
-	{
-		get { return Object.FindObjectOfType<GameManager>(); }
-	}
-
-	static string Text(string path)
-	{
-		return Commands.Find(path, false).GetComponent<UILabel>().text;
-	}
-
 	[Fact]
 	public void BuyPickAndUpgradeWithCreditsThenPowerupsUpToThree()
 	{

@@ -1,6 +1,11 @@
 using UnityEngine;
 
-// Declared with the members its callers use; issue 4 fills it.
+// A pickup worth its points to the score.
 public class PointsPickup : Pickup
 {
+	public override void NotifyShot(int damage, int chainPos)
+	{
+		NUSingletonMonoBehaviour<SoundManager>.Instance.Play("Audio/SFX/sfxCoinPickup");
+		base.NotifyShot(damage, chainPos);
+	}
 }

@@ -1,8 +1,15 @@
 using UnityEngine;
 
-// Declared with the members its callers use; issue 4 fills it.
+// How much the character's head and right hand follow their IK targets, given to its Animator.
 public class CharacterIK : MonoBehaviour
 {
-	public float head_weight;
-	public float right_hand_weight;
+	public float head_weight = 1.0f;
+	public float right_hand_weight = 1.0f;
+
+	void Update()
+	{
+		Animator animator = GetComponent<Animator>();
+		animator.SetLookAtWeight(head_weight);
+		animator.SetIKPositionWeight(AvatarIKGoal.RightHand, right_hand_weight);
+	}
 }
