@@ -13,6 +13,7 @@ public static partial class Scenes
 	static EnemyScript s_brainling;
 	static EnemyScript s_armouredBrainling;
 	static EnemyWeaponScript s_enemyWeapon;
+	static Projectile s_projectile;
 
 	static void Prefabs()
 	{
@@ -53,6 +54,7 @@ public static partial class Scenes
 			Node("boom", go.transform, typeof(ParticleSystem));
 			return go;
 		}).GetComponent<Projectile>();
+		s_projectile = projectile;
 		s_enemyWeapon = Engine.Asset(() =>
 		{
 			GameObject go = Node("BrainBlaster", null, typeof(EnemyWeaponScript), typeof(MeshRenderer));
@@ -165,7 +167,6 @@ public static partial class Scenes
 			stage.transform.position = new Vector3(0, 0, 40 * i);
 		}
 		Node("Optimizer", null, typeof(Optimizer));
-		Node("Tutorial", null, typeof(TutorialManager));
 
 		Transform root = Node("UIRoot", null).transform;
 		GameObject hud = Node("HUD", root, typeof(HUD));
@@ -187,6 +188,16 @@ public static partial class Scenes
 		}
 		GameObject pauseButton = Button("PauseButton", hud.transform, "Pause");
 		messages.Add(WidgetMessage(pauseButton, "MsgPause"));
+		GameObject pause = Node("PauseMenu", hud.transform, typeof(PauseMenu));
+		Label("Paused", pause.transform, "Paused").SetActive(false);
+		GameObject resume = Button("ResumeButton", pause.transform, "Resume");
+		messages.Add(WidgetMessage(resume, "MsgPause"));
+		resume.SetActive(false);
+		hudScript.PauseMenu = pause;
+		GameObject levelUp = Label("LevelUp", hud.transform, "Level up!");
+		levelUp.AddComponent<Animator>().AddState("Hidden", 1, true);
+		levelUp.GetComponent<Animator>().AddState("Show", 2, false);
+		levelUp.AddComponent<UIAnimationTrigger>().triggerMessages = new UIAnimationTrigger.TriggerInfo[] { Trigger("MsgLevelUp", "Show") };
 		GameObject countdown = Label("Countdown", hud.transform, "Ready!");
 		countdown.AddComponent<Animator>().AddState("Idle", 1, true);
 		countdown.GetComponent<Animator>().AddState("Count", 3, false);
@@ -208,15 +219,20 @@ public static partial class Scenes
 		messages.Add(WidgetMessage(Button("PlayAgainButton", menu.transform, "Play again"), "MsgPlayAgain"));
 		messages.Add(WidgetMessage(Button("QuitButton", menu.transform, "Quit"), "MsgQuit"));
 
+		GameObject win = Node("WinScreen", root, typeof(TimedMessageBroadcast));
+		Label("Won", win.transform, "You saved the mall!");
+		win.GetComponent<TimedMessageBroadcast>().message = "MsgWinComplete";
+		win.GetComponent<TimedMessageBroadcast>().time = 3;
+
 		Node("UIManager", null, typeof(UIManager)).GetComponent<UIManager>().widgetMessages = messages.ToArray();
 		UIMenuManager menus = Node("UIMenuManager", null, typeof(UIMenuManager)).GetComponent<UIMenuManager>();
-		menus.menuList = new UIMenuManager.MenuInfo[] { Menu(hud, "MsgCountdown", true), Menu(score, "MsgScore", false) };
+		menus.menuList = new UIMenuManager.MenuInfo[] { Menu(hud, "MsgCountdown", true), Menu(score, "MsgScore", false), Menu(win, "MsgWonGame", false) };
 		score.SetActive(false);
+		win.SetActive(false);
 	}
 
-	// One island: a floor, a camera point, spawn points whose brainlings walk a path and fire,
-	// and on some a bomb on a loop; the sound of its start and some decoration.
-	static void Island(string name)
+	// An island: a floor, a camera point, the sound of its start and some decoration.
+	static IslandScript IslandBase(string name)
 	{
 		GameObject go = Node(name, null, typeof(IslandScript));
 		IslandScript island = go.GetComponent<IslandScript>();
@@ -231,43 +247,149 @@ public static partial class Scenes
 		start.Message = "start";
 		start.soundPath = "Audio/SFX/sfxIslandStart";
 		Node("Sign", go.transform, typeof(Billboard), typeof(MeshRenderer)).transform.localPosition = new Vector3(4, 3, 6);
+		return island;
+	}
 
+	// Spawn points whose brainlings walk a path, then taunt and (but in a tutorial) fire, again
+	// and again; on some islands a bomb on a loop; in a tutorial the finger that shows how.
+	static void Island(string name)
+	{
+		IslandScript island = IslandBase(name);
+		GameObject go = island.gameObject;
 		bool tutorial = name.StartsWith("Tutorial");
-		int points = tutorial ? 1 : 2;
-		for (int i = 0; i < points; i++)
+		if (name.StartsWith("boss"))
 		{
-			float x = points == 1 ? 0 : (i == 0 ? -2 : 2);
-			GameObject spawn = Node("SpawnPoint" + (i + 1), go.transform, typeof(MeshRenderer), typeof(SpawnPointScript), typeof(PulseColour));
-			spawn.transform.localPosition = new Vector3(x, 0, 4);
-			spawn.GetComponent<PulseColour>().fade = AnimationCurve.Linear(0, 0, 1, 1);
-			SpawnPointScript point = spawn.GetComponent<SpawnPointScript>();
-			point.Enemies = new EnemyScript[] { name.StartsWith("atr") && i == 1 ? s_armouredBrainling : s_brainling };
-			point.NumberToSpawn = tutorial ? 1 : 2;
-			point.SpawnDelay = 2;
-			point.initialSpawnDelay = 0.5f * i;
-			point.Weapon = s_enemyWeapon;
-			GameObject path = Node("Path" + (i + 1), go.transform);
-			foreach (Vector3 node in new Vector3[] { new Vector3(x, 0, 4), new Vector3(x + 1, 0, 3), new Vector3(x, 0, 2) })
-			{
-				Node("Node", path.transform).transform.localPosition = node;
-			}
-			List<PathInfo> actions = spawn.GetComponent<ActionManager>().actions;
-			actions.Add(Step(path, 2, 1, "Walk", false, 0, -1));
-			actions.Add(Step(null, 0, 0, "Taunt", !tutorial, 1, 1));
+			SpawnPoint(go, "SpawnPoint1", -4, 4, s_brainling, false);
+			BrainlingPod(go);
+			return;
+		}
+		if (tutorial)
+		{
+			SpawnPoint(go, "SpawnPoint1", 0, 1, s_brainling, false);
+			Node("Tutorial", go.transform, typeof(TutorialManager));
+			TimedMessage(island, 2.5f, name.StartsWith("Tutorial1") ? "ShowTap" : "ShowSwipe");
+		}
+		else
+		{
+			SpawnPoint(go, "SpawnPoint1", -2, 2, s_brainling, true);
+			SpawnPoint(go, "SpawnPoint2", 2, 2, name.StartsWith("atr") ? s_armouredBrainling : s_brainling, true);
 		}
 		if (name.StartsWith("elec") || name.StartsWith("ext"))
 		{
 			GameObject bomb = Node("Bomb", go.transform, typeof(BombScript), typeof(SphereCollider), typeof(MeshRenderer), typeof(Projector));
-			GameObject bombPath = Node("BombPath", go.transform);
-			foreach (Vector3 node in new Vector3[] { new Vector3(-3, 3.5f, 2), new Vector3(0, 4.5f, 2), new Vector3(3, 3.5f, 2) })
-			{
-				Node("Node", bombPath.transform).transform.localPosition = node;
-			}
-			bomb.GetComponent<BombScript>().Path = bombPath;
+			bomb.GetComponent<BombScript>().Path = PathNodes("BombPath", go.transform, new Vector3(-3, 3.5f, 2), new Vector3(0, 4.5f, 2), new Vector3(3, 3.5f, 2));
 			PulseGlow glow = Node("Glow", bomb.transform, typeof(PulseGlow)).GetComponent<PulseGlow>();
 			glow.glowObject = Node("GlowMesh", glow.transform, typeof(MeshRenderer));
 			glow.pulseFade = AnimationCurve.Linear(0, 0, 2, 1);
 		}
+	}
+
+	static void TimedMessage(IslandScript island, float time, string message)
+	{
+		IslandScript.TimedIslandMessages timed = new IslandScript.TimedIslandMessages();
+		timed.time = time;
+		timed.message = message;
+		island.IslandMessages.Add(timed);
+	}
+
+	static GameObject PathNodes(string name, Transform parent, params Vector3[] nodes)
+	{
+		GameObject path = Node(name, parent);
+		foreach (Vector3 node in nodes)
+		{
+			Node("Node", path.transform).transform.localPosition = node;
+		}
+		return path;
+	}
+
+	static void SpawnPoint(GameObject island, string name, float x, int count, EnemyScript enemy, bool canShoot)
+	{
+		GameObject spawn = Node(name, island.transform, typeof(MeshRenderer), typeof(SpawnPointScript), typeof(PulseColour));
+		spawn.transform.localPosition = new Vector3(x, 0, 4);
+		spawn.GetComponent<PulseColour>().fade = AnimationCurve.Linear(0, 0, 1, 1);
+		SpawnPointScript point = spawn.GetComponent<SpawnPointScript>();
+		point.Enemies = new EnemyScript[] { enemy };
+		point.NumberToSpawn = count;
+		point.SpawnDelay = 2;
+		point.initialSpawnDelay = x > 0 ? 0.5f : 0;
+		point.Weapon = s_enemyWeapon;
+		GameObject path = PathNodes("Path" + name, island.transform, new Vector3(x, 0, 4), new Vector3(x + 1, 0, 3), new Vector3(x, 0, 2));
+		List<PathInfo> actions = spawn.GetComponent<ActionManager>().actions;
+		actions.Add(Step(path, 2, 1, "Walk", false, 0, -1));
+		actions.Add(Step(null, 0, 0, "Taunt", canShoot, 1, 1));
+	}
+
+	// The boss: a pod on a path with two guns, three hit points that light up in turn, parts
+	// that fall when it dies, and two sequences of injuries.
+	static void BrainlingPod(GameObject island)
+	{
+		GameObject go = Node("BrainlingPod", island.transform, typeof(BrainlingPod), typeof(AudioSource));
+		go.transform.localPosition = new Vector3(0, 3, 6);
+		BrainlingPod pod = go.GetComponent<BrainlingPod>();
+		pod.BodyRoot = Node("BodyRoot", go.transform, typeof(MeshRenderer)).transform;
+		pod.m_projectile = s_projectile;
+		pod.m_barrel = Gun("GunLeft", pod.BodyRoot, -1.5f);
+		pod.m_barrel2 = Gun("GunRight", pod.BodyRoot, 1.5f);
+		HitPoint[] hits = new HitPoint[3];
+		for (int i = 0; i < 3; i++)
+		{
+			GameObject hit = Node("HitPoint" + (i + 1), pod.BodyRoot, typeof(HitPoint), typeof(SphereCollider));
+			hit.transform.localPosition = new Vector3(i - 1, i == 1 ? 1 : 0, -1);
+			hit.GetComponent<HitPoint>().PointValue = 200;
+			PulseGlowBoss glow = Node("Glow", hit.transform, typeof(PulseGlowBoss), typeof(MeshRenderer)).GetComponent<PulseGlowBoss>();
+			glow.glowObject = glow.gameObject;
+			glow.pulseFade = AnimationCurve.Linear(0, 0, 2, 1);
+			hits[i] = hit.GetComponent<HitPoint>();
+		}
+		Node("Hatch", pod.BodyRoot, typeof(Faller), typeof(BoxCollider), typeof(MeshRenderer)).GetComponent<Faller>().m_Falling = false;
+		Node("boom", go.transform, typeof(ParticleSystem));
+		GameObject smoke = Node("Smoke", go.transform, typeof(ParticleSystem), typeof(ParticleAnimator));
+		smoke.GetComponent<ParticleSystem>().loop = true;
+
+		GameObject camera2 = Node("CameraPoint2", island.transform);
+		camera2.transform.localPosition = new Vector3(2, 1.5f, -7);
+		pod.bossSequence = new BrainlingPod.BossSequence[]
+		{
+			Sequence(island.GetComponent<IslandScript>().CameraPoint, PathNodes("PodPath1", island.transform, new Vector3(-2, 3, 6), new Vector3(2, 3, 6), new Vector3(0, 4, 7)), PathNodes("PodDeath1", island.transform, new Vector3(0, 3, 6), new Vector3(0, 5, 9))),
+			Sequence(camera2, PathNodes("PodPath2", island.transform, new Vector3(2, 3, 6), new Vector3(-2, 4, 6), new Vector3(0, 3, 7)), PathNodes("PodDeath2", island.transform, new Vector3(0, 3, 6), new Vector3(0, 0, 6)))
+		};
+		pod.injurySequence1 = new BrainlingPod.InjuryData[] { Injury(island, hits[0], null), Injury(island, hits[1], hits[2]) };
+		pod.injurySequence2 = new BrainlingPod.InjuryData[] { Injury(island, hits[0], hits[1]) };
+		pod.injurySequence3 = new BrainlingPod.InjuryData[0];
+	}
+
+	static Transform Gun(string name, Transform body, float x)
+	{
+		GameObject gun = Node(name, body);
+		gun.transform.localPosition = new Vector3(x, 0, 0);
+		Transform barrel = Node("Barrel", gun.transform).transform;
+		Node("MuzzleFlash", Node("Muzzle", gun.transform, typeof(MuzzleFlashBoss)).transform, typeof(MeshRenderer));
+		return barrel;
+	}
+
+	static BrainlingPod.BossSequence Sequence(GameObject camera, GameObject path, GameObject deathPath)
+	{
+		BrainlingPod.BossSequence sequence = new BrainlingPod.BossSequence();
+		sequence.camera = camera;
+		sequence.Path = path;
+		sequence.Duration = 4;
+		sequence.deathPath = deathPath;
+		sequence.deathDuration = 2;
+		sequence.StartMessage = string.Empty;
+		sequence.EndMessage = string.Empty;
+		sequence.introTime = 1;
+		return sequence;
+	}
+
+	static BrainlingPod.InjuryData Injury(GameObject island, HitPoint first, HitPoint second)
+	{
+		BrainlingPod.InjuryData injury = new BrainlingPod.InjuryData();
+		injury.InjuryPoint = Node("InjuryPoint", island.transform);
+		injury.InjuryPoint.transform.localPosition = new Vector3(0, 2, 5);
+		injury.InjuryTime = 3;
+		injury.HitPoint1 = first;
+		injury.HitPoint2 = second;
+		return injury;
 	}
 
 	static PathInfo Step(GameObject path, float speed, int loops, string anim, bool canShoot, float delay, int goTo)

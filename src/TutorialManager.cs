@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class TutorialManager : MonoBehaviour 
+public class TutorialManager : MonoBehaviour, IslandTriggerInterface
 {
 	PlayerInput	input;
 
@@ -71,6 +71,13 @@ public class TutorialManager : MonoBehaviour
 			currentRot	= new Vector3(0.0f,0.0f,0.0f);
 			bWasTapDown = false;
 		}
+	}
+
+	// the tutorial island's messages show the finger
+	public void TriggerMessage(string message)
+	{
+		if ( message == "ShowTap" ) { ShowTap(); }
+		else if ( message == "ShowSwipe" ) { ShowSwipe(); }
 	}
 
 	public void ShowTap()

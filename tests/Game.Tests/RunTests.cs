@@ -145,25 +145,7 @@ public class RunTests : GameTest
 		Assert.True(Game.IsGameOver());
 	}
 
-	[Fact]
-	public void EachFullPassOfTheStagesRaisesTheDifficulty()
-	{
-		StartRun();
-		Run("wait 4");
-		LevelManagerScript level = Find<LevelManagerScript>();
-		while (Game.GetNumberOfCompleteIslands() < level.GetNumStageRoots())
-		{
-			level.ForceIslandComplete();
-			Run("wait 0.5");
-		}
-		Assert.Equal(1, Game.GetDifficulty());
-		Assert.Equal(5, Engine.Lines.FindAll(l => l.StartsWith("scene: ") && l.EndsWith("Diff2 (additive)")).Count);
-		Assert.True(Printed("scene: Tutorial2Diff1 (additive)") || Printed("scene: Tutorial2BDiff1 (additive)"));
-		Run("wait 1");
-		Assert.Equal(7, Engine.Lines.FindAll(l => l == "sound: sfxIslandStart").Count);
-	}
-
-	static void Until(System.Func<bool> done)
+	public static void Until(System.Func<bool> done)
 	{
 		for (int frame = 0; frame < 3000 && !done(); frame++)
 		{

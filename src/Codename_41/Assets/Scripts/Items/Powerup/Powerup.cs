@@ -1,20 +1,19 @@
 using UnityEngine;
 
-// Declared with the members its callers use; issue 5 fills it.
-public class Powerup : ScriptableObject
+/*
+ * Powerup
+ * 
+ * A powerup used from the HUD: GameManager inits it with its slot, updates it
+ * every frame and drops it once it is complete. Its indicator shows for
+ * displayTime seconds.
+ */
+public abstract class Powerup : ScriptableObject
 {
-	public float displayTime = 1.0f;
+	public float displayTime = 2.0f;
 
-	public virtual void Init(int index)
-	{
-	}
+	public abstract void Init(int index);
 
-	public virtual void UpdatePowerup(float deltatime)
-	{
-	}
+	public abstract void UpdatePowerup(float deltatime);
 
-	public virtual bool IsComplete()
-	{
-		return true;
-	}
+	public abstract bool IsComplete();
 }
