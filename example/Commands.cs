@@ -4,7 +4,7 @@ using System.Globalization;
 using UnityEngine;
 
 // The host's commands: wait S, click/press/release NAME, touch X Y, move X Y, lift, tap NAME,
-// swipe NAME NAME..., key NAME, show, quit. NAME is an object's name or the end of its path
+// swipe NAME NAME..., key NAME, show, items (the item database's and inventory's own tests), quit. NAME is an object's name or the end of its path
 // ("Dialog/OK"); the newest active one is used.
 public static class Commands
 {
@@ -67,6 +67,10 @@ public static class Commands
 				break;
 			case "show":
 				Show();
+				break;
+			case "items":
+				NUItemDatabase.Instance.RunUnitTest();
+				NUItemInventory.Instance.RunUnitTest();
 				break;
 			case "quit":
 				return false;

@@ -194,11 +194,11 @@ public static partial class Scenes
 		messages.Add(WidgetMessage(resume, "MsgPause"));
 		resume.SetActive(false);
 		hudScript.PauseMenu = pause;
-		GameObject levelUp = Label("LevelUp", hud.transform, "Level up!");
+		GameObject levelUp = Node("LevelUp", hud.transform, typeof(UISprite));
 		levelUp.AddComponent<Animator>().AddState("Hidden", 1, true);
 		levelUp.GetComponent<Animator>().AddState("Show", 2, false);
 		levelUp.AddComponent<UIAnimationTrigger>().triggerMessages = new UIAnimationTrigger.TriggerInfo[] { Trigger("MsgLevelUp", "Show") };
-		GameObject countdown = Label("Countdown", hud.transform, "Ready!");
+		GameObject countdown = Node("Countdown", hud.transform, typeof(UISprite));
 		countdown.AddComponent<Animator>().AddState("Idle", 1, true);
 		countdown.GetComponent<Animator>().AddState("Count", 3, false);
 		countdown.AddComponent<UIAnimationTrigger>().triggerMessages = new UIAnimationTrigger.TriggerInfo[] { Trigger("MsgCountdown", "Count") };
@@ -219,6 +219,7 @@ public static partial class Scenes
 		messages.Add(WidgetMessage(Button("PlayAgainButton", menu.transform, "Play again"), "MsgPlayAgain"));
 		messages.Add(WidgetMessage(Button("QuitButton", menu.transform, "Quit"), "MsgQuit"));
 
+		Banner(root);
 		GameObject win = Node("WinScreen", root, typeof(TimedMessageBroadcast));
 		Label("Won", win.transform, "You saved the mall!");
 		win.GetComponent<TimedMessageBroadcast>().message = "MsgWinComplete";

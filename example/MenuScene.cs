@@ -44,6 +44,7 @@ public static partial class Scenes
 		slide.enabled = false;
 		store.GetComponent<TriggeredTransformTween>().TriggerMessage = "MsgCharacterSelect";
 
+		Banner(root);
 		Node("DailyAward", root, typeof(DailyAward)).GetComponent<DailyAward>().messageDialog = MessageDialog("BonusDialog", "");
 
 		UIManager ui = Node("UIManager", null, typeof(UIManager)).GetComponent<UIManager>();

@@ -44,6 +44,14 @@ public static partial class Scenes
 		return go;
 	}
 
+	// The award banner: AchievementsDisplay shows the award's name and picture on it.
+	static void Banner(Transform parent)
+	{
+		AchievementsDisplay display = Node("AwardBanner", parent, typeof(UISprite), typeof(AchievementsDisplay)).GetComponent<AchievementsDisplay>();
+		display.awardName = Label("AwardName", display.transform, "").GetComponent<UILabel>();
+		display.awardPicture = Node("AwardPicture", display.transform, typeof(UI2DSprite)).GetComponent<UI2DSprite>();
+	}
+
 	static void OnClick(GameObject button, MonoBehaviour target, string method)
 	{
 		button.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));

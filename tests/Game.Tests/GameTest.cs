@@ -13,11 +13,21 @@ public abstract class GameTest : IDisposable
 
 	protected void Start()
 	{
+		Start(null);
+	}
+
+	// beforeBoot runs on the new world before "MainMenu" is loaded.
+	protected void Start(Action beforeBoot)
+	{
 		Engine.Reset();
 		Engine.Output = null;
 		Engine.PersistentDataPath = SaveFolder;
 		UnityEngine.Random.InitState(1);
 		Scenes.Register();
+		if (beforeBoot != null)
+		{
+			beforeBoot();
+		}
 		Engine.LoadLevel("MainMenu");
 	}
 

@@ -151,6 +151,7 @@ public class AwardTracker : NUSingletonMonoBehaviour<AwardTracker> {
 		}
 		m_events.Save ();
 
+		consecutive = m_events.GetValueAsInt ("DaysInRow");
 		if (consecutive == 2) {
 			LogEvent ("TWODAYS");
 		} else if (consecutive == 5) {

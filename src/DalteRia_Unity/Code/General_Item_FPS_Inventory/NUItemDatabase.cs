@@ -19,7 +19,7 @@ public class NUItemDatabase : NUSingleton<NUItemDatabase>
 
         Debug.Log("--- CATEGORY:FOOD       ---");
         Debug.Log("---------------------------");
-        List<NUItem> items = GetItemsByCategory("Food");
+        List<NUItem> items = GetItemsByCategory("food");
         foreach (NUItem item in items)
         {
             Debug.Log("-- Item Name " + item.name);
@@ -28,7 +28,7 @@ public class NUItemDatabase : NUSingleton<NUItemDatabase>
         Debug.Log("---------------------------");
         Debug.Log("--- CATEGORY:ACCESSORIES---");
         Debug.Log("---------------------------");
-        List<NUItem> items2 = GetItemsByCategory("Accessories");
+        List<NUItem> items2 = GetItemsByCategory("accessories");
         foreach (NUItem item in items2)
         {
             Debug.Log("-- Item Name " + item.name);

@@ -28,7 +28,7 @@ public class NUItemInventory : NUSingleton<NUItemInventory>
         Debug.Log("---------------------------");
         Debug.Log("--- CATEGORY:ACCESSORIES---");
         Debug.Log("---------------------------");
-        List<NUItem> items1 = GetItemsByCategory("Accessories");
+        List<NUItem> items1 = GetItemsByCategory("accessories");
         foreach (NUItem item in items1)
         {
             Debug.Log("-- Item Name " + item.name);
@@ -45,7 +45,7 @@ public class NUItemInventory : NUSingleton<NUItemInventory>
         Debug.Log("---------------------------");
         Debug.Log("--- EQUIP TEST          ---");
         Debug.Log("---------------------------");
-        List<NUItem> items2 = GetEquippedItemsByCagetory("Accessories");
+        List<NUItem> items2 = GetEquippedItemsByCagetory("accessories");
         foreach (NUItem item in items2)
         {
             Debug.Log("-- Item Name " + item.name);
@@ -181,7 +181,7 @@ public class NUItemInventory : NUSingleton<NUItemInventory>
 
 
         NUInventorySlot slotLeftArm = new NUInventorySlot();
-        slotLeftArm.category = "Accessories";
+        slotLeftArm.category = "accessories";
         slotLeftArm.id = "LeftArm";
         slotLeftArm.socket = "l_arm";
         equipmentSlots.Add(slotLeftArm);
@@ -192,7 +192,7 @@ public class NUItemInventory : NUSingleton<NUItemInventory>
         AddItem(blaster01);
 
         NUInventorySlot slotRightArm = new NUInventorySlot();
-        slotRightArm.category = "Accessories";
+        slotRightArm.category = "accessories";
         slotRightArm.id = "RightArm";
         slotRightArm.socket = "r_arm";
         equipmentSlots.Add(slotRightArm);
