@@ -1,6 +1,6 @@
 // Stand-in for the Facebook SDK for Unity (FB, FBResult): there is no Facebook server here, so
-// Init completes at once and PublishInstall answers with an error. Not the maker's code: written
-// from the game's calls.
+// Init completes at once and PublishInstall gets no answer back (an empty text). Not the maker's
+// code: written from the game's calls.
 using UnityEngine;
 
 public delegate void InitDelegate();
@@ -9,15 +9,12 @@ public delegate void FacebookDelegate(FBResult result);
 
 public class FBResult
 {
-	public FBResult(string text, string error)
+	public FBResult(string text)
 	{
 		Text = text;
-		Error = error;
 	}
 
 	public string Text { get; private set; }
-
-	public string Error { get; private set; }
 }
 
 public static class FB
@@ -36,7 +33,7 @@ public static class FB
 		Engine.Print("facebook", "PublishInstall");
 		if (callback != null)
 		{
-			callback(new FBResult(string.Empty, "no Facebook server here"));
+			callback(new FBResult(string.Empty));
 		}
 	}
 }

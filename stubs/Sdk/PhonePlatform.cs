@@ -29,11 +29,6 @@ public abstract class PhonePlatform : ISocialPlatform, ILocalUser
 		get { return this; }
 	}
 
-	public bool authenticated
-	{
-		get { return false; }
-	}
-
 	public string userName
 	{
 		get { return string.Empty; }

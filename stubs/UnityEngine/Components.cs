@@ -12,10 +12,8 @@ namespace UnityEngine
 	{
 		public float fieldOfView = 60.0f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000.0f;
 		public bool orthographic;
 		public float orthographicSize = 5.0f;
-		public float depth;
 		public Rect rect = new Rect(0, 0, 1, 1);
 
 		public static Camera main
@@ -24,7 +22,7 @@ namespace UnityEngine
 			{
 				foreach (Camera c in Object.FindObjectsOfType<Camera>())
 				{
-					if (c.enabled && c.CompareTag("MainCamera"))
+					if (c.enabled && c.tag == "MainCamera")
 					{
 						return c;
 					}
@@ -88,11 +86,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public bool isTrigger;
-
-		public Rigidbody attachedRigidbody
-		{
-			get { return GetComponent<Rigidbody>(); }
-		}
 
 		// The world bounds: the local box turned and scaled with the object.
 		public Bounds bounds
@@ -174,15 +167,10 @@ namespace UnityEngine
 		}
 	}
 
-	public class MeshCollider : Collider
-	{
-	}
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity = Vector3.zero;
 		public bool useGravity = true;
-		public bool isKinematic;
 	}
 
 	public struct RaycastHit
@@ -190,11 +178,6 @@ namespace UnityEngine
 		public Collider collider;
 		public Vector3 point;
 		public float distance;
-
-		public Transform transform
-		{
-			get { return collider == null ? null : collider.transform; }
-		}
 	}
 
 	public struct ContactPoint
@@ -207,16 +190,10 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-		public Vector3 relativeVelocity;
 
 		public GameObject gameObject
 		{
 			get { return collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return collider.transform; }
 		}
 	}
 
@@ -282,14 +259,11 @@ namespace UnityEngine
 		{
 			foreach (Rigidbody r in Object.FindObjectsOfType<Rigidbody>())
 			{
-				if (!r.isKinematic)
+				if (r.useGravity)
 				{
-					if (r.useGravity)
-					{
-						r.velocity += gravity * dt;
-					}
-					r.transform.position += r.velocity * dt;
+					r.velocity += gravity * dt;
 				}
+				r.transform.position += r.velocity * dt;
 			}
 			List<Collider> colliders = Colliders();
 			HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
@@ -331,8 +305,6 @@ namespace UnityEngine
 			contact.point = (self.bounds.center + other.bounds.center) * 0.5f;
 			contact.normal = (self.bounds.center - other.bounds.center).normalized;
 			collision.contacts = new ContactPoint[] { contact };
-			Rigidbody r = other.attachedRigidbody;
-			collision.relativeVelocity = r == null ? Vector3.zero : r.velocity;
 			self.gameObject.SendMessage("OnCollisionEnter", collision, SendMessageOptions.DontRequireReceiver);
 		}
 
@@ -413,22 +385,10 @@ namespace UnityEngine
 	public struct AnimatorStateInfo
 	{
 		internal string m_name;
-		internal float m_time;
-		internal float m_length;
 
 		public bool IsName(string name)
 		{
 			return m_name == name;
-		}
-
-		public float length
-		{
-			get { return m_length; }
-		}
-
-		public float normalizedTime
-		{
-			get { return m_length <= 0 ? 1 : m_time / m_length; }
 		}
 	}
 
@@ -483,31 +443,14 @@ namespace UnityEngine
 			m_bools[name] = value;
 		}
 
-		public bool GetBool(string name)
-		{
-			bool v;
-			return m_bools.TryGetValue(name, out v) && v;
-		}
-
 		public void SetLookAtWeight(float weight)
 		{
 			m_lookAtWeight = weight;
 		}
 
-		public float GetLookAtWeight()
-		{
-			return m_lookAtWeight;
-		}
-
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value)
 		{
 			m_ikWeights[goal] = value;
-		}
-
-		public float GetIKPositionWeight(AvatarIKGoal goal)
-		{
-			float v;
-			return m_ikWeights.TryGetValue(goal, out v) ? v : 0;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -516,8 +459,6 @@ namespace UnityEngine
 			if (m_current != null)
 			{
 				info.m_name = m_current.name;
-				info.m_time = m_time;
-				info.m_length = m_current.length;
 			}
 			return info;
 		}
@@ -577,7 +518,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public bool loop;
 		public float pitch = 1.0f;
-		public float volume = 1.0f;
 		float m_endTime = -1;
 
 		public bool isPlaying
@@ -605,54 +545,33 @@ namespace UnityEngine
 	public class AudioListener : Behaviour
 	{
 		public static bool pause;
-		public static float volume = 1.0f;
 	}
 
 	public class ParticleSystem : Component
 	{
 		public bool loop;
 		public bool enableEmission = true;
-		public bool playOnAwake;
 		bool m_playing;
-		float m_time;
 
 		public bool isPlaying
 		{
 			get { return m_playing; }
 		}
 
-		public float time
-		{
-			get { return m_time; }
-		}
-
 		public void Play()
 		{
 			m_playing = true;
-			m_time = 0;
 		}
 
-		public void Stop()
-		{
-			m_playing = false;
-		}
-
+		// Advances the particles by t seconds; nothing is drawn, so there is nothing to move.
 		public void Simulate(float t, bool withChildren, bool restart)
 		{
-			if (restart)
-			{
-				m_time = 0;
-			}
-			m_time += t;
 		}
 	}
 
 	public enum FullScreenMovieControlMode
 	{
-		Full,
-		Minimal,
-		CancelOnInput,
-		Hidden
+		CancelOnInput
 	}
 
 	public static class Handheld

@@ -386,7 +386,7 @@ namespace UnityEngine
 					{
 						Call(b, "OnDisable");
 					}
-					StopCoroutines(b, null);
+					StopCoroutines(b);
 				}
 			}
 			foreach (Transform child in t.m_children.ToArray())
@@ -574,10 +574,10 @@ namespace UnityEngine
 			}
 		}
 
-		// The fields that Unity's serialization keeps for a script: public or [SerializeField].
+		// The fields that Unity's serialization keeps for a script: the public ones.
 		static bool Serialized(FieldInfo f)
 		{
-			return !f.IsNotSerialized && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && SerializableType(f.FieldType);
+			return !f.IsNotSerialized && !f.IsInitOnly && f.IsPublic && SerializableType(f.FieldType);
 		}
 
 		static bool SerializableType(Type t)
@@ -718,7 +718,7 @@ namespace UnityEngine
 					Call(b, "OnDisable");
 				}
 				Call(b, "OnDestroy");
-				StopCoroutines(b, null);
+				StopCoroutines(b);
 				CancelInvoke(b, null);
 			}
 			c.m_destroyed = true;
@@ -799,11 +799,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, string method)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_coroutines)
 			{
-				if (ReferenceEquals(c.owner, owner) && (method == null || c.method == method))
+				if (ReferenceEquals(c.owner, owner))
 				{
 					c.done = true;
 				}
@@ -918,11 +918,6 @@ namespace UnityEngine
 			s_invokes.RemoveAll(e => ReferenceEquals(e.owner, owner) && (method == null || e.method == method));
 		}
 
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return s_invokes.Exists(e => ReferenceEquals(e.owner, owner) && e.method == method);
-		}
-
 		static void RunInvokes()
 		{
 			List<InvokeEntry> due = s_invokes.FindAll(e => e.time <= Time.time);
@@ -955,7 +950,6 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal readonly string method;
 		internal bool done;
 		internal int waitFrame;
 		internal float waitTime;
@@ -966,8 +960,6 @@ namespace UnityEngine
 		{
 			this.owner = owner;
 			stack.Push(routine);
-			string typeName = routine.GetType().Name;
-			method = typeName.StartsWith("<") ? typeName.Substring(1, typeName.IndexOf('>') - 1) : typeName;
 		}
 	}
 

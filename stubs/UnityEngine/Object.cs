@@ -84,11 +84,6 @@ namespace UnityEngine
 			Engine.Destroy(obj, t);
 		}
 
-		public static void DestroyImmediate(Object obj)
-		{
-			Engine.DestroyNow(obj);
-		}
-
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -176,11 +171,6 @@ namespace UnityEngine
 			set { m_tag = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return m_tag == tag;
-		}
-
 		public bool activeSelf
 		{
 			get { return m_activeSelf; }
@@ -220,12 +210,9 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type needed in new Type[] { r.m_Type0, r.m_Type1, r.m_Type2 })
+				if (ReferenceEquals(GetComponent(r.m_Type0), null))
 				{
-					if (needed != null && ReferenceEquals(GetComponent(needed), null))
-					{
-						AddComponent(needed);
-					}
+					AddComponent(r.m_Type0);
 				}
 			}
 			Component c = (Component)Activator.CreateInstance(type, true);
@@ -252,11 +239,6 @@ namespace UnityEngine
 			return (T)(object)GetComponent(typeof(T));
 		}
 
-		public Component GetComponent(string type)
-		{
-			return GetComponent(Engine.FindType(type));
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -270,28 +252,10 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return m_components.FindAll(c => type.IsInstanceOfType(c)).ToArray();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			T[] all = GetComponentsInChildren<T>(false);
 			return all.Length > 0 ? all[0] : default(T);
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			foreach (GameObject go in Engine.Hierarchy(this))
-			{
-				Component c = go.activeInHierarchy ? go.GetComponent(type) : null;
-				if (!ReferenceEquals(c, null))
-				{
-					return c;
-				}
-			}
-			return null;
 		}
 
 		public T[] GetComponentsInChildren<T>()
@@ -332,16 +296,6 @@ namespace UnityEngine
 			get { return GetComponent<Camera>(); }
 		}
 
-		public void SendMessage(string methodName)
-		{
-			SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			object[] args = value == null ? new object[0] : new object[] { value };
@@ -364,18 +318,6 @@ namespace UnityEngine
 			foreach (GameObject go in Engine.SceneObjects())
 			{
 				if (go.activeInHierarchy && Engine.MatchesPath(go, name))
-				{
-					return go;
-				}
-			}
-			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.SceneObjects())
-			{
-				if (go.activeInHierarchy && go.m_tag == tag)
 				{
 					return go;
 				}
@@ -416,11 +358,6 @@ namespace UnityEngine
 			set { m_gameObject.tag = value; }
 		}
 
-		public bool CompareTag(string tag)
-		{
-			return m_gameObject.CompareTag(tag);
-		}
-
 		public Component GetComponent(Type type)
 		{
 			return m_gameObject.GetComponent(type);
@@ -431,29 +368,14 @@ namespace UnityEngine
 			return m_gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(string type)
-		{
-			return m_gameObject.GetComponent(type);
-		}
-
 		public T[] GetComponents<T>()
 		{
 			return m_gameObject.GetComponents<T>();
 		}
 
-		public Component[] GetComponents(Type type)
-		{
-			return m_gameObject.GetComponents(type);
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return m_gameObject.GetComponentInChildren<T>();
-		}
-
-		public Component GetComponentInChildren(Type type)
-		{
-			return m_gameObject.GetComponentInChildren(type);
 		}
 
 		public T[] GetComponentsInChildren<T>()
@@ -484,21 +406,6 @@ namespace UnityEngine
 		public Camera camera
 		{
 			get { return m_gameObject.camera; }
-		}
-
-		public void SendMessage(string methodName)
-		{
-			m_gameObject.SendMessage(methodName);
-		}
-
-		public void SendMessage(string methodName, object value)
-		{
-			m_gameObject.SendMessage(methodName, value);
-		}
-
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
-		{
-			m_gameObject.SendMessage(methodName, value, options);
 		}
 	}
 
@@ -542,14 +449,9 @@ namespace UnityEngine
 			return routine == null ? null : Engine.StartCoroutine(this, routine);
 		}
 
-		public void StopCoroutine(string methodName)
-		{
-			Engine.StopCoroutines(this, methodName);
-		}
-
 		public void StopAllCoroutines()
 		{
-			Engine.StopCoroutines(this, null);
+			Engine.StopCoroutines(this);
 		}
 
 		public void Invoke(string methodName, float time)
@@ -571,16 +473,6 @@ namespace UnityEngine
 		{
 			Engine.CancelInvoke(this, methodName);
 		}
-
-		public bool IsInvoking(string methodName)
-		{
-			return Engine.IsInvoking(this, methodName);
-		}
-
-		public static void print(object message)
-		{
-			Debug.Log(message);
-		}
 	}
 
 	public class ScriptableObject : Object
@@ -599,18 +491,10 @@ namespace UnityEngine
 	public sealed class RequireComponent : Attribute
 	{
 		public Type m_Type0;
-		public Type m_Type1;
-		public Type m_Type2;
 
 		public RequireComponent(Type requiredComponent)
 		{
 			m_Type0 = requiredComponent;
-		}
-
-		public RequireComponent(Type requiredComponent, Type requiredComponent2)
-		{
-			m_Type0 = requiredComponent;
-			m_Type1 = requiredComponent2;
 		}
 	}
 
@@ -625,10 +509,5 @@ namespace UnityEngine
 		public AddComponentMenu(string menuName)
 		{
 		}
-	}
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class SerializeField : Attribute
-	{
 	}
 }

@@ -14,13 +14,11 @@ namespace UnityEngine
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
 		public static float timeScale = 1.0f;
 		public static float fixedDeltaTime = 0.02f;
 
 		internal static void Advance(float dt)
 		{
-			frameCount++;
 			unscaledDeltaTime = dt;
 			deltaTime = dt * timeScale;
 			time += deltaTime;
@@ -33,7 +31,6 @@ namespace UnityEngine
 			unscaledDeltaTime = 0;
 			time = 0;
 			realtimeSinceStartup = 0;
-			frameCount = 0;
 			timeScale = 1.0f;
 		}
 	}
@@ -72,44 +69,16 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None,
 		Escape,
-		Space,
-		Return,
 		A,
-		B,
 		C,
-		D,
-		E,
-		F,
-		G,
-		H,
-		I,
-		J,
-		K,
-		L,
-		M,
-		N,
-		O,
-		P,
-		Q,
-		R,
-		S,
-		T,
-		U,
-		V,
-		W,
-		X,
-		Y,
-		Z
+		W
 	}
 
 	// Input as the host sets it: the mouse (the finger) and keys pressed for one frame.
 	public static class Input
 	{
 		static bool s_mouse;
-		static bool s_mouseDown;
-		static bool s_mouseUp;
 		static readonly HashSet<KeyCode> s_keys = new HashSet<KeyCode>();
 
 		public static Vector3 mousePosition { get; private set; }
@@ -117,11 +86,6 @@ namespace UnityEngine
 		public static void SetMouse(bool down, Vector3 position)
 		{
 			mousePosition = position;
-			if (down != s_mouse)
-			{
-				s_mouseDown |= down;
-				s_mouseUp |= !down;
-			}
 			s_mouse = down;
 		}
 
@@ -133,16 +97,6 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button)
 		{
 			return button == 0 && s_mouse;
-		}
-
-		public static bool GetMouseButtonDown(int button)
-		{
-			return button == 0 && s_mouseDown;
-		}
-
-		public static bool GetMouseButtonUp(int button)
-		{
-			return button == 0 && s_mouseUp;
 		}
 
 		public static bool GetKey(KeyCode key)
@@ -157,8 +111,6 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
-			s_mouseDown = false;
-			s_mouseUp = false;
 			s_keys.Clear();
 		}
 
@@ -172,8 +124,6 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor,
-		WindowsEditor,
 		IPhonePlayer,
 		Android
 	}
@@ -283,7 +233,7 @@ namespace UnityEngine
 		{
 			if (type == typeof(Sprite))
 			{
-				return Sprite.Create(new Texture2D(32, 32), new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f));
+				return Sprite.Create(new Texture2D(), new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f));
 			}
 			if (type == typeof(AudioClip))
 			{
@@ -293,9 +243,9 @@ namespace UnityEngine
 			{
 				return new Material(Color.white);
 			}
-			if (type == typeof(Texture2D) || type == typeof(Texture) || type == typeof(Object))
+			if (type == typeof(Texture2D) || type == typeof(Object))
 			{
-				return new Texture2D(32, 32);
+				return new Texture2D();
 			}
 			return null;
 		}
@@ -321,33 +271,18 @@ namespace UnityEngine
 		}
 	}
 
-	public class Texture : Object
+	public class Texture2D : Object
 	{
-		public int width;
-		public int height;
-	}
-
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height)
-		{
-			this.width = width;
-			this.height = height;
-		}
 	}
 
 	public class Sprite : Object
 	{
-		public Texture2D texture;
 		public Rect rect;
-		public Vector2 pivot;
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
 			Sprite s = new Sprite();
-			s.texture = texture;
 			s.rect = rect;
-			s.pivot = pivot;
 			s.name = texture == null ? "Sprite" : texture.name;
 			return s;
 		}

@@ -9,7 +9,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 		string userName { get; }
 		string id { get; }
 	}
@@ -27,7 +26,6 @@ namespace UnityEngine.SocialPlatforms
 		ILocalUser localUser { get; }
 		IAchievement CreateAchievement();
 		void LoadAchievements(Action<IAchievement[]> callback);
-		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 		void ShowAchievementsUI();
 	}
 }
@@ -36,14 +34,8 @@ namespace UnityEngine
 {
 	public static class Social
 	{
-		static ISocialPlatform s_active;
-
-		// With no platform activated, Unity's own has no user and keeps nothing; so does this one.
-		public static ISocialPlatform Active
-		{
-			get { return s_active ?? (s_active = new NoPlatform()); }
-			set { s_active = value; }
-		}
+		// The platform the phone SDK activates.
+		public static ISocialPlatform Active { get; set; }
 
 		public static ILocalUser localUser
 		{
@@ -60,61 +52,9 @@ namespace UnityEngine
 			Active.LoadAchievements(callback);
 		}
 
-		public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
-		{
-			Active.ReportProgress(achievementID, progress, callback);
-		}
-
 		public static void ShowAchievementsUI()
 		{
 			Active.ShowAchievementsUI();
-		}
-
-		class NoPlatform : ISocialPlatform, ILocalUser
-		{
-			public ILocalUser localUser
-			{
-				get { return this; }
-			}
-
-			public bool authenticated
-			{
-				get { return false; }
-			}
-
-			public string userName
-			{
-				get { return string.Empty; }
-			}
-
-			public string id
-			{
-				get { return string.Empty; }
-			}
-
-			public void Authenticate(Action<bool> callback)
-			{
-				callback(false);
-			}
-
-			public IAchievement CreateAchievement()
-			{
-				return null;
-			}
-
-			public void LoadAchievements(Action<IAchievement[]> callback)
-			{
-				callback(new IAchievement[0]);
-			}
-
-			public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-			{
-				callback(false);
-			}
-
-			public void ShowAchievementsUI()
-			{
-			}
 		}
 	}
 }
