@@ -154,18 +154,6 @@ public class UIButton : MonoBehaviour
 			Collider col = GetComponent<Collider>();
 			return enabled && (col == null || col.enabled);
 		}
-		set
-		{
-			Collider col = GetComponent<Collider>();
-			if (col != null)
-			{
-				col.enabled = value;
-			}
-			else
-			{
-				enabled = value;
-			}
-		}
 	}
 
 	void OnClick()

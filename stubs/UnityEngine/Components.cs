@@ -202,7 +202,6 @@ namespace UnityEngine
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
-		public const int DefaultRaycastLayers = -5;
 		static readonly HashSet<(Collider, Collider)> s_touching = new HashSet<(Collider, Collider)>();
 
 		static List<Collider> Colliders()
@@ -218,31 +217,14 @@ namespace UnityEngine
 			return list;
 		}
 
+		// The nearest collider on the ray.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-		{
-			return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
-		{
-			RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
-			hitInfo = hits.Length > 0 ? hits[0] : new RaycastHit();
-			return hits.Length > 0;
-		}
-
-		// Every collider on the ray, nearest first.
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders())
 			{
 				float d;
-				if (((1 << c.gameObject.layer) & layerMask) != 0 && c.bounds.IntersectRay(ray, out d) && d <= distance)
+				if (c.bounds.IntersectRay(ray, out d))
 				{
 					RaycastHit hit = new RaycastHit();
 					hit.collider = c;
@@ -252,7 +234,8 @@ namespace UnityEngine
 				}
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
-			return hits.ToArray();
+			hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
+			return hits.Count > 0;
 		}
 
 		internal static void Step(float dt)

@@ -524,7 +524,6 @@ namespace UnityEngine
 			s_buildDepth = build;
 			d.m_activeSelf = s.m_activeSelf;
 			d.tag = s.tag;
-			d.layer = s.layer;
 			map[s] = d;
 			map[s.transform] = d.transform;
 			d.transform.m_localPosition = s.transform.m_localPosition;
@@ -986,10 +985,5 @@ namespace UnityEngine
 		internal bool additive;
 
 		public bool isDone { get; internal set; }
-
-		public float progress
-		{
-			get { return isDone ? 1 : 0; }
-		}
 	}
 }

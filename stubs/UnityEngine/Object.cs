@@ -131,7 +131,6 @@ namespace UnityEngine
 		internal bool m_activeSelf = true;
 		internal bool m_asset;
 		internal bool m_kept;
-		public int layer;
 		string m_tag = "Untagged";
 
 		public GameObject() : this("New Game Object")
