@@ -179,7 +179,7 @@ public static partial class Scenes
 		List<UIManager.WidgetMessage> messages = new List<UIManager.WidgetMessage>();
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject powerup = Button("Powerup" + (i + 1), hud.transform, "");
+			GameObject powerup = Button("Powerup" + (i + 1), hud.transform, null);
 			Node("Powerup_icon", powerup.transform, typeof(UI2DSprite));
 			hudScript.Powerups[i] = powerup.GetComponent<UIWidget>();
 			messages.Add(WidgetMessage(powerup, "MsgPowerup" + (i + 1)));

@@ -36,11 +36,14 @@ public static partial class Scenes
 		return go;
 	}
 
-	// An NGUI button: a sprite with a collider to take touches, and its caption.
+	// An NGUI button: a sprite with a collider to take touches, and its caption if it has one.
 	static GameObject Button(string name, Transform parent, string caption)
 	{
 		GameObject go = Node(name, parent, typeof(UISprite), typeof(BoxCollider), typeof(UIButton));
-		Label("Label", go.transform, caption);
+		if (caption != null)
+		{
+			Label("Label", go.transform, caption);
+		}
 		return go;
 	}
 
