@@ -16,7 +16,7 @@ public class BossTests : GameTest
 			Level.ForceIslandComplete();
 			Run("wait 0.5");
 		}
-		RunTests.Until(() => Lit("HitPoint1"));
+		Until(() => Lit("HitPoint1"));
 	}
 
 	static bool Lit(string hitPoint)
@@ -34,12 +34,12 @@ public class BossTests : GameTest
 	{
 		int crashes = Count("sound: sfxCrash");
 		Run("tap HitPoint1");
-		RunTests.Until(() => Lit("HitPoint2") && Lit("HitPoint3"));
+		Until(() => Lit("HitPoint2") && Lit("HitPoint3"));
 		Assert.False(Lit("HitPoint1"));
 		Run("swipe HitPoint2 HitPoint3");
-		RunTests.Until(() => Lit("HitPoint1") && Lit("HitPoint2"));
+		Until(() => Lit("HitPoint1") && Lit("HitPoint2"));
 		Run("swipe HitPoint1 HitPoint2");
-		RunTests.Until(() => Count("sound: sfxCrash") > crashes);
+		Until(() => Count("sound: sfxCrash") > crashes);
 		Run("wait 1");
 	}
 
@@ -58,13 +58,13 @@ public class BossTests : GameTest
 		Assert.True(Game.GetPowerupEnabledAt(0));
 
 		Level.ForceIslandComplete();
-		RunTests.Until(() => Printed("scene: bossDiff2 (additive)"));
+		Until(() => Printed("scene: bossDiff2 (additive)"));
 		Assert.Equal(1, Game.GetDifficulty());
 		Run("wait 4");
 		ToTheBoss(2);
 		BeatTheBoss();
 		Level.ForceIslandComplete();
-		RunTests.Until(() => Printed("scene: bossDiff3 (additive)"));
+		Until(() => Printed("scene: bossDiff3 (additive)"));
 		Run("wait 4");
 		ToTheBoss(3);
 		BeatTheBoss();
@@ -85,7 +85,7 @@ public class BossTests : GameTest
 		Run("wait 4");
 		ToTheBoss(1);
 		Run("tap HitPoint1");
-		RunTests.Until(() => Lit("HitPoint2") && Lit("HitPoint3"));
+		Until(() => Lit("HitPoint2") && Lit("HitPoint3"));
 		Run("tap HitPoint2", "wait 0.1");
 		Assert.False(Lit("HitPoint2"));
 		Run("wait 1");

@@ -64,6 +64,16 @@ public abstract class GameTest : IDisposable
 		}
 	}
 
+	// Runs frames until done, for at most 100 seconds of them.
+	protected static void Until(Func<bool> done)
+	{
+		for (int frame = 0; frame < 3000 && !done(); frame++)
+		{
+			Engine.Step(Commands.FrameTime);
+		}
+		Assert.True(done());
+	}
+
 	protected static bool Printed(string line)
 	{
 		return Engine.Lines.Contains(line);

@@ -31,7 +31,7 @@ public class PowerupTests : GameTest
 		Assert.Equal(0, Game.GetPowerupCountAt(0));
 		Assert.False(GameObject.Find("Powerup1/Powerup_icon").GetComponent<UI2DSprite>().enabled);
 
-		RunTests.Until(() => Find<Projectile>() != null);
+		Until(() => Find<Projectile>() != null);
 		Run("click Powerup2", "wait 0.1");
 		Assert.True(Printed("sound: sfxCandyFlare"));
 		Assert.Null(Find<Projectile>());
@@ -58,7 +58,7 @@ public class PowerupTests : GameTest
 		Assert.True(Printed("sound: sfxSlomoOutro"));
 		Assert.True(Printed("sound loop: sfxShieldLoop"));
 		Assert.NotNull(player.transform.Find("Invincible"));
-		RunTests.Until(() => player.transform.Find("Invincible") == null);
+		Until(() => player.transform.Find("Invincible") == null);
 		Assert.True(Printed("sound stop: sfxShieldLoop"));
 
 		Run("click Powerup2", "wait 0.1");

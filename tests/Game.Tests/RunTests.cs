@@ -144,13 +144,4 @@ public class RunTests : GameTest
 		Assert.True(Printed("achievement: TA_BOMB_HIT 100%"));
 		Assert.True(Game.IsGameOver());
 	}
-
-	public static void Until(System.Func<bool> done)
-	{
-		for (int frame = 0; frame < 3000 && !done(); frame++)
-		{
-			Engine.Step(Commands.FrameTime);
-		}
-		Assert.True(done());
-	}
 }
