@@ -30,6 +30,13 @@ public class PowerupTests : GameTest
 		Assert.Equal("1", Saved("default_award_tracking", "TA_POWERUPS", "POWERUP_BYEBYE"));
 		Assert.Equal(0, Game.GetPowerupCountAt(0));
 		Assert.False(GameObject.Find("Powerup1/Powerup_icon").GetComponent<UI2DSprite>().enabled);
+		// a mystery pickup gives back the used powerup when the dice allow one: dice set so they do
+		UnityEngine.Random.InitState(1);
+		Run("tap Mystery", "wait 0.1");
+		Assert.Equal(1, Game.GetPowerupCountAt(0));
+		Assert.NotNull(GameObject.Find("PowerupByeByeBrainling(Clone)"));
+		Run("click Powerup1", "wait 0.1");
+		Assert.Equal(2, Engine.Lines.FindAll(l => l == "sound: sfxEnergyDrop").Count);
 
 		Until(() => Find<Projectile>() != null);
 		Run("click Powerup2", "wait 0.1");
