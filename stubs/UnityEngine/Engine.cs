@@ -244,7 +244,7 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool MatchesPath(GameObject go, string path)
+		internal static bool MatchesPath(GameObject go, string path)
 		{
 			string[] parts = path.Trim('/').Split('/');
 			Transform t = go.transform;
