@@ -479,23 +479,18 @@ namespace UnityEngine
 	[Serializable]
 	public struct Rect : IEquatable<Rect>
 	{
-		private float m_XMin;
-		private float m_YMin;
-		private float m_Width;
-		private float m_Height;
+		public float x;
+		public float y;
+		public float width;
+		public float height;
 
 		public Rect(float x, float y, float width, float height)
 		{
-			m_XMin = x;
-			m_YMin = y;
-			m_Width = width;
-			m_Height = height;
+			this.x = x;
+			this.y = y;
+			this.width = width;
+			this.height = height;
 		}
-
-		public float x { get { return m_XMin; } set { m_XMin = value; } }
-		public float y { get { return m_YMin; } set { m_YMin = value; } }
-		public float width { get { return m_Width; } set { m_Width = value; } }
-		public float height { get { return m_Height; } set { m_Height = value; } }
 
 		public static bool operator ==(Rect a, Rect b)
 		{
@@ -504,33 +499,25 @@ namespace UnityEngine
 
 		public static bool operator !=(Rect a, Rect b) { return !(a == b); }
 
-		public bool Equals(Rect other) { return x.Equals(other.x) && y.Equals(other.y) && width.Equals(other.width) && height.Equals(other.height); }
+		public bool Equals(Rect other) { return this == other; }
 		public override bool Equals(object other) { return other is Rect && Equals((Rect)other); }
-		public override int GetHashCode() { return HashCode.Combine(m_XMin, m_YMin, m_Width, m_Height); }
+		public override int GetHashCode() { return HashCode.Combine(x, y, width, height); }
 	}
 
 	[Serializable]
 	public struct Bounds
 	{
-		private Vector3 m_Center;
-		private Vector3 m_Extents;
+		public Vector3 center;
+		public Vector3 extents;
 
 		public Bounds(Vector3 center, Vector3 size)
 		{
-			m_Center = center;
-			m_Extents = size * 0.5f;
+			this.center = center;
+			extents = size * 0.5f;
 		}
 
-		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 extents { get { return m_Extents; } set { m_Extents = value; } }
-		public Vector3 min { get { return m_Center - m_Extents; } set { SetMinMax(value, max); } }
-		public Vector3 max { get { return m_Center + m_Extents; } set { SetMinMax(min, value); } }
-
-		public void SetMinMax(Vector3 min, Vector3 max)
-		{
-			m_Extents = (max - min) * 0.5f;
-			m_Center = min + m_Extents;
-		}
+		public Vector3 min { get { return center - extents; } }
+		public Vector3 max { get { return center + extents; } }
 
 		public bool Intersects(Bounds other)
 		{
@@ -540,7 +527,9 @@ namespace UnityEngine
 
 		public void Encapsulate(Vector3 point)
 		{
-			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
+			Vector3 lo = Vector3.Min(min, point), hi = Vector3.Max(max, point);
+			extents = (hi - lo) * 0.5f;
+			center = lo + extents;
 		}
 
 		// Slab test; distance is 0 when the origin is inside the box.
@@ -586,21 +575,18 @@ namespace UnityEngine
 	[Serializable]
 	public struct Ray
 	{
-		private Vector3 m_Origin;
-		private Vector3 m_Direction;
+		public Vector3 origin;
+		public Vector3 direction;
 
 		public Ray(Vector3 origin, Vector3 direction)
 		{
-			m_Origin = origin;
-			m_Direction = direction.normalized;
+			this.origin = origin;
+			this.direction = direction.normalized;
 		}
-
-		public Vector3 origin { get { return m_Origin; } set { m_Origin = value; } }
-		public Vector3 direction { get { return m_Direction; } set { m_Direction = value.normalized; } }
 
 		public Vector3 GetPoint(float distance)
 		{
-			return m_Origin + m_Direction * distance;
+			return origin + direction * distance;
 		}
 	}
 
@@ -687,31 +673,22 @@ namespace UnityEngine
 	[Serializable]
 	public struct Keyframe
 	{
-		private float m_Time;
-		private float m_Value;
-		private float m_InTangent;
-		private float m_OutTangent;
+		public float time;
+		public float value;
+		public float inTangent;
+		public float outTangent;
 
-		public Keyframe(float time, float value)
+		public Keyframe(float time, float value) : this(time, value, 0f, 0f)
 		{
-			m_Time = time;
-			m_Value = value;
-			m_InTangent = 0f;
-			m_OutTangent = 0f;
 		}
 
 		public Keyframe(float time, float value, float inTangent, float outTangent)
 		{
-			m_Time = time;
-			m_Value = value;
-			m_InTangent = inTangent;
-			m_OutTangent = outTangent;
+			this.time = time;
+			this.value = value;
+			this.inTangent = inTangent;
+			this.outTangent = outTangent;
 		}
-
-		public float time { get { return m_Time; } set { m_Time = value; } }
-		public float value { get { return m_Value; } set { m_Value = value; } }
-		public float inTangent { get { return m_InTangent; } set { m_InTangent = value; } }
-		public float outTangent { get { return m_OutTangent; } set { m_OutTangent = value; } }
 	}
 
 	[Serializable]
