@@ -44,7 +44,7 @@ public abstract class PhonePlatform : ISocialPlatform, ILocalUser
 		Engine.Print("sign-in", m_name + ": refused, no account here");
 		if (callback != null)
 		{
-			callback(false);
+			Engine.NextFrame(() => callback(false));
 		}
 	}
 

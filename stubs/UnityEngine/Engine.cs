@@ -20,6 +20,7 @@ namespace UnityEngine
 		static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly List<KeyValuePair<string, AsyncOperation>> s_loads = new List<KeyValuePair<string, AsyncOperation>>();
+		static readonly List<Action> s_answers = new List<Action>();
 		static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
 		static int s_buildDepth;
@@ -110,6 +111,7 @@ namespace UnityEngine
 					}
 				}
 			}
+			RunAnswers();
 			Physics.Step(Time.deltaTime);
 			Each(behaviours, "Update");
 			RunInvokes();
@@ -175,6 +177,7 @@ namespace UnityEngine
 			s_invokes.Clear();
 			s_destroyQueue.Clear();
 			s_loads.Clear();
+			s_answers.Clear();
 			Resources.Clear();
 			Physics.Clear();
 			Time.Reset();
@@ -900,6 +903,29 @@ namespace UnityEngine
 				}
 			}
 			s_coroutines.RemoveAll(c => c.done);
+		}
+
+		// An SDK's answer (such as a sign-in's) comes on the next frame, as a phone's does.
+		internal static void NextFrame(Action answer)
+		{
+			s_answers.Add(answer);
+		}
+
+		static void RunAnswers()
+		{
+			List<Action> answers = new List<Action>(s_answers);
+			s_answers.Clear();
+			foreach (Action answer in answers)
+			{
+				try
+				{
+					answer();
+				}
+				catch (Exception e)
+				{
+					Report(e, "callback");
+				}
+			}
 		}
 
 		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float rate)

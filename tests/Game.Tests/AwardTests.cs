@@ -31,6 +31,7 @@ public class AwardTests : GameTest
 	public void AwardsThePlatformHoldsAreRestoredLocally()
 	{
 		Start(() => GooglePlayGames.PlayGamesPlatform.Instance.ReportProgress("TA_LEVEL1", 100, null));
+		Engine.Step(Commands.FrameTime);
 		Assert.True(AwardTracker.Instance.CheckAward("TA_LEVEL1"));
 		Assert.False(AwardTracker.Instance.CheckAward("TA_LEVEL3"));
 	}
@@ -39,18 +40,22 @@ public class AwardTests : GameTest
 	public void PlayingOnTheNextDayCountsTwoDaysInARow()
 	{
 		Start();
+		Engine.Step(Commands.FrameTime);
 		string file = Path.Combine(SaveFolder, "gameData", "default_award_tracking.xml");
 		string yesterday = DateTime.Today.AddDays(-1).ToString();
 		File.WriteAllText(file, File.ReadAllText(file).Replace(DateTime.Today.ToString(), yesterday));
 		Start();
+		Engine.Step(Commands.FrameTime);
 		Assert.Equal("2", Saved("default_award_tracking", "default", "DaysInRow"));
 		Assert.True(Printed("achievement: TA_TWO_DAYS 100%"));
+		Assert.Equal("Back Again", Text("AwardBanner/AwardName"));
 	}
 
 	[Fact]
 	public void AnAwardNeedsEachOfItsEventsAndCountsStopAtWhatItNeeds()
 	{
 		Start();
+		Engine.Step(Commands.FrameTime);
 		AwardTracker tracker = AwardTracker.Instance;
 		foreach (string purchase in new string[] { "PURCHASE_MEATBALL", "PURCHASE_LASER", "PURCHASE_WATER", "PURCHASE_WHIPCREAM" })
 		{
