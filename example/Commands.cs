@@ -4,8 +4,9 @@ using System.Globalization;
 using UnityEngine;
 
 // The host's commands: wait S, click/press/release NAME, touch X Y, move X Y, lift, tap NAME,
-// swipe NAME NAME..., key NAME, show, items (the item database's and inventory's own tests), quit. NAME is an object's name or the end of its path
-// ("Dialog/OK"); the newest active one is used.
+// swipe NAME NAME..., key NAME, show, items (the item database's and inventory's own tests),
+// quit. NAME is an object's name or the end of its path ("Dialog/OK"); the newest active one is
+// used.
 public static class Commands
 {
 	public const float FrameTime = 1.0f / 30.0f;
