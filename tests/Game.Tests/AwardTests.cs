@@ -37,7 +37,7 @@ public class AwardTests : GameTest
 	}
 
 	[Fact]
-	public void PlayingOnTheNextDayCountsTwoDaysInARow()
+	public void PlayingOnTheNextDayCountsTwoDaysInARowAndASkippedDayStartsOver()
 	{
 		Start();
 		Engine.Step(Commands.FrameTime);
@@ -49,6 +49,12 @@ public class AwardTests : GameTest
 		Assert.Equal("2", Saved("default_award_tracking", "default", "DaysInRow"));
 		Assert.True(Printed("achievement: TA_TWO_DAYS 100%"));
 		Assert.Equal("Back Again", Text("AwardBanner/AwardName"));
+
+		string twoDaysAgo = DateTime.Today.AddDays(-2).ToString();
+		File.WriteAllText(file, File.ReadAllText(file).Replace(DateTime.Today.ToString(), twoDaysAgo));
+		Start();
+		Engine.Step(Commands.FrameTime);
+		Assert.Equal("1", Saved("default_award_tracking", "default", "DaysInRow"));
 	}
 
 	[Fact]

@@ -142,10 +142,10 @@ public class AwardTracker : NUSingletonMonoBehaviour<AwardTracker> {
 		}
 
 		int consecutive = m_events.GetValueAsInt ("DaysInRow");
-		if ((difference >= System.TimeSpan.FromDays(1.0)) && (difference <= System.TimeSpan.FromDays(2.0))){
+		if ((difference >= System.TimeSpan.FromDays(1.0)) && (difference < System.TimeSpan.FromDays(2.0))){
 			m_events.SetValue("DaysInRow", (consecutive + 1).ToString());
 			m_events.SetValue ("LastDayPlayed", dtNow.ToString());
-		} else if (difference > System.TimeSpan.FromDays (2.0)) {
+		} else if (difference >= System.TimeSpan.FromDays (2.0)) {
 			m_events.SetValue("DaysInRow", "1");
 			m_events.SetValue ("LastDayPlayed", dtNow.ToString());
 		}
