@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -47,6 +48,8 @@ public class PowerupTests : GameTest
 		Run("click Powerup3", "wait 4");
 		Assert.Equal(complete + 3, Game.GetNumberOfCompleteIslands());
 		Assert.Equal(3, Engine.Lines.FindAll(l => l.StartsWith("sound: sfxHeadStart")).Count);
+		// with all three used, the last one too can come back from a mystery pickup
+		Assert.Contains(eInventoryItem.INV_POWERUP_HEADSTART, Enumerable.Range(0, 20).Select(i => Game.GetPowerupToSpawn()));
 		Assert.Equal(0, Engine.Exceptions);
 	}
 

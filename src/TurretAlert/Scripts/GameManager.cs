@@ -453,7 +453,7 @@ public class GameManager : MonoBehaviour {
 			return eInventoryItem.INV_NONE;
 		}
 
-		int slots = -1;
+		int slots = 0;
 		foreach (powerupStruct p in m_powerUps)
 		{
 			if (p.count == 0)
