@@ -31,19 +31,19 @@ namespace UnityEngine
 			}
 		}
 
-		public float pixelWidth
+		public int pixelWidth
 		{
-			get { return Screen.width * rect.width; }
+			get { return (int)(Screen.width * rect.width); }
 		}
 
-		public float pixelHeight
+		public int pixelHeight
 		{
-			get { return Screen.height * rect.height; }
+			get { return (int)(Screen.height * rect.height); }
 		}
 
 		public float aspect
 		{
-			get { return pixelWidth / pixelHeight; }
+			get { return (float)pixelWidth / pixelHeight; }
 		}
 
 		float HalfHeight(float distance)

@@ -22,6 +22,9 @@ public class RunTests : GameTest
 		PlayerCharacter player = Find<PlayerCharacter>();
 		Assert.Equal("TurretPrefab(Clone)", player.name);
 		Assert.Equal("RightHand", player.GetComponentInChildren<WeaponScript>().transform.parent.name);
+		// it stands at the screen's bottom left, its offset (-0.245) scaled by the aspect, 960/640
+		Camera cam = Camera.main;
+		Assert.Equal(-0.245f * 1.5f, Vector3.Dot(player.transform.position - cam.ViewportToWorldPoint(new Vector3(0, 0, cam.nearClipPlane)), cam.transform.right), 3);
 		Assert.Equal("healthIndicator-ON", GameObject.Find("Health1").GetComponent<UISprite>().spriteName);
 		Assert.Equal("healthIndicator-OFF", GameObject.Find("Health2").GetComponent<UISprite>().spriteName);
 		Assert.Equal("ars-pwr-SlowMo", GameObject.Find("Powerup1/Powerup_icon").GetComponent<UI2DSprite>().sprite2D.name);

@@ -627,7 +627,7 @@ public class GameManager : MonoBehaviour {
 		{
 			Player = (PlayerCharacter)Instantiate (Resources.Load<PlayerCharacter>(name));
 		
-			float aspect = Camera.main.pixelWidth / Camera.main.pixelHeight;		
+			float aspect = (float)Camera.main.pixelWidth / Camera.main.pixelHeight;		
 			Player.transform.position = Camera.main.ViewportToWorldPoint (new Vector3(0f, 0f, Camera.main.nearClipPlane)) +
 				Camera.main.transform.forward * PlayerOffset.z +
 					Camera.main.transform.right * aspect * PlayerOffset.x +
@@ -698,7 +698,7 @@ public class GameManager : MonoBehaviour {
 			}
 		}
 
-		float aspect = Camera.main.pixelWidth / Camera.main.pixelHeight;
+		float aspect = (float)Camera.main.pixelWidth / Camera.main.pixelHeight;
 
 		Vector3 RunPos = Camera.main.ViewportToWorldPoint(new Vector3(0f, 0f, Camera.main.nearClipPlane)) +
 			Camera.main.transform.forward * PlayerRunOffset.z +
