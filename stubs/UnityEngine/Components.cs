@@ -1,8 +1,8 @@
 // Stand-in for Unity's built-in components (UnityEngine): Camera (perspective projection),
 // colliders with Physics (raycasts and trigger/collision messages on bounds), Rigidbody,
-// renderers, Animator (states with a length and animation events, triggers), AudioSource and
-// AudioListener (each sound played is printed), ParticleSystem, Projector and Handheld (a movie
-// is printed). Nothing is drawn. Not Unity's code: written from the game's calls.
+// renderers, Animator (states with a length and animation events, triggers, the IK pass),
+// AudioSource and AudioListener (each sound played is printed), ParticleSystem, Projector and
+// Handheld (a movie is printed). Nothing is drawn. Not Unity's code: written from the game's calls.
 using System;
 using System.Collections.Generic;
 
@@ -385,6 +385,7 @@ namespace UnityEngine
 
 	// Plays states by trigger: a trigger that names a state goes to it on the next update; a
 	// state that doesn't loop goes on to its next state (the first state by default) at its end.
+	// Each update ends with the IK pass: OnAnimatorIK on the object's scripts.
 	public class Animator : Behaviour
 	{
 		public float speed = 1.0f;
@@ -393,6 +394,7 @@ namespace UnityEngine
 		readonly Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
 		readonly Dictionary<AvatarIKGoal, float> m_ikWeights = new Dictionary<AvatarIKGoal, float>();
 		float m_lookAtWeight;
+		bool m_ikPass;
 		AnimatorState m_current;
 		float m_time;
 
@@ -428,12 +430,29 @@ namespace UnityEngine
 
 		public void SetLookAtWeight(float weight)
 		{
-			m_lookAtWeight = weight;
+			if (InIKPass())
+			{
+				m_lookAtWeight = weight;
+			}
 		}
 
 		public void SetIKPositionWeight(AvatarIKGoal goal, float value)
 		{
-			m_ikWeights[goal] = value;
+			if (InIKPass())
+			{
+				m_ikWeights[goal] = value;
+			}
+		}
+
+		// IK weights are taken only while the object's OnAnimatorIK runs; set elsewhere, they are
+		// ignored with a warning.
+		bool InIKPass()
+		{
+			if (!m_ikPass)
+			{
+				Debug.LogWarning("Animator on " + name + ": IK weights are set only in OnAnimatorIK");
+			}
+			return m_ikPass;
 		}
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -487,6 +506,9 @@ namespace UnityEngine
 					Enter(State(state.next) ?? states[0]);
 				}
 			}
+			m_ikPass = true;
+			gameObject.SendMessage("OnAnimatorIK", 0, SendMessageOptions.DontRequireReceiver);
+			m_ikPass = false;
 		}
 
 		void Enter(AnimatorState s)

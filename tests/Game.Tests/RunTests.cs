@@ -34,6 +34,7 @@ public class RunTests : GameTest
 		Assert.False(Printed("sound: sfxIslandStart"));
 		Run("wait 3");
 		Assert.True(Printed("sound: sfxIslandStart"));
+		Assert.DoesNotContain(Engine.Lines, l => l.StartsWith("warning: Animator"));
 		Assert.Equal(0, Engine.Exceptions);
 	}
 
