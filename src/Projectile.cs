@@ -62,10 +62,10 @@ public class Projectile : TouchableObject
 		{
 			m_bShotDown = true;
 
-			WeaponScript player = GameObject.FindObjectOfType<WeaponScript>();
+			WeaponScript weapon = GameObject.FindObjectOfType<WeaponScript>();
 
 			// since we are cooler under pressure we can shoot down the bullets before they hit our secret reticle plane!
-			float delaytime = Vector3.Magnitude( transform.position - player.gameObject.transform.position )/player.bulletSpeed;
+			float delaytime = Vector3.Magnitude( transform.position - weapon.gameObject.transform.position )/weapon.bulletSpeed;
 
 			delaytime = Mathf.Clamp( delaytime, 0, delaytime-0.1f );
 

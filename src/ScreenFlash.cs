@@ -22,15 +22,14 @@ public class ScreenFlash : MonoBehaviour
         Vector3 position = Camera.main.transform.position + Camera.main.transform.forward * 2;
 
         Texture2D texture = (Texture2D)Resources.Load("Materials/screenflash");
-        Sprite sprite = new Sprite();
-        sprite = Sprite.Create(texture, new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f));
+        Sprite sprite = Sprite.Create(texture, new Rect(0, 0, 32, 32), new Vector2(0.5f, 0.5f));
 
         screenFlash = new GameObject("ScreenFlash", new System.Type[] { typeof(SpriteRenderer) });
         SpriteRenderer spriteRenderer = screenFlash.GetComponent<SpriteRenderer>();
         spriteRenderer.sprite = sprite;
 
         screenFlash.transform.parent = Camera.main.transform;
-        screenFlash.transform.position = new Vector3(position.x, position.y, position.z);
+        screenFlash.transform.position = position;
         screenFlash.transform.rotation = Camera.main.transform.rotation;
 
         screenFlash.renderer.material.color = new Color(1, 1, 1, 0);

@@ -213,25 +213,25 @@ public class GameManager : MonoBehaviour {
 
 	public void SetPowerupAt(int index, eInventoryItem name, int count)
 	{
-		powerupStruct usp;
-		usp.name = name;
-		usp.count = count;
-		usp.enabled = true;
-		usp.bossEnabled = true;
+		powerupStruct slot;
+		slot.name = name;
+		slot.count = count;
+		slot.enabled = true;
+		slot.bossEnabled = true;
 
-		m_powerUps[index] = usp;
+		m_powerUps[index] = slot;
 	}
 
 	public void AddPowerupAt(int index)
 	{
 		powerupStruct p = m_powerUps[index];
-		powerupStruct usp;
-		usp.name = p.name;
-		usp.enabled = true;
-		usp.bossEnabled = true;
-		usp.count = p.count + 1;
+		powerupStruct slot;
+		slot.name = p.name;
+		slot.enabled = true;
+		slot.bossEnabled = true;
+		slot.count = p.count + 1;
 
-		m_powerUps[index] = usp;
+		m_powerUps[index] = slot;
 	}
 
 	public void RecoverPowerup(eInventoryItem name)
@@ -243,12 +243,12 @@ public class GameManager : MonoBehaviour {
 				if(m_powerUps[index].count <= 0)
 				{
 					powerupStruct p = m_powerUps[index];
-					powerupStruct usp;
-					usp.name = p.name;
-					usp.enabled = true;
-					usp.bossEnabled = true;
-					usp.count = p.count + 1;
-					m_powerUps[index] = usp;
+					powerupStruct slot;
+					slot.name = p.name;
+					slot.enabled = true;
+					slot.bossEnabled = true;
+					slot.count = p.count + 1;
+					m_powerUps[index] = slot;
 					break;
 				}
 			}
@@ -259,13 +259,13 @@ public class GameManager : MonoBehaviour {
 	{
 		if (m_powerUps.Count > index)
 		{
-			powerupStruct usp;
-			usp.name = name;
-			usp.count = 1;
-			usp.enabled = true;
-			usp.bossEnabled = true;
+			powerupStruct slot;
+			slot.name = name;
+			slot.count = 1;
+			slot.enabled = true;
+			slot.bossEnabled = true;
 
-			m_powerUps[index] = usp;
+			m_powerUps[index] = slot;
 
 			return true;
 		}
@@ -440,7 +440,7 @@ public class GameManager : MonoBehaviour {
 		}
 
 		float rand = UnityEngine.Random.Range(0.0f, 3.0f);
-		if (rand <= (float)slots)
+		if (rand <= slots)
 			return slots > 0;
 		else
 			return false;
@@ -612,7 +612,7 @@ public class GameManager : MonoBehaviour {
 		m_iNumberOfIslandsComplete++;
 		LevelManagerScript manager = FindObjectOfType(typeof(LevelManagerScript)) as LevelManagerScript;
 		Globals.m_iDifficulty = ((float)m_iNumberOfIslandsComplete / manager.GetNumStageRoots());
-		Globals.ENEMY_PROJECTILE_SPEED = 0.1f + Mathf.Min(0.25f, (float)m_iNumberOfIslandsComplete / 250.0f);
+		Globals.ENEMY_PROJECTILE_SPEED = 0.1f + Mathf.Min(0.25f, m_iNumberOfIslandsComplete / 250.0f);
 	}
 
 	public int GetDifficulty()
@@ -771,7 +771,7 @@ public class GameManager : MonoBehaviour {
 					Weapon.transform.position = child.position;
 					Weapon.transform.rotation = child.rotation; 
 					
-					Vector3 s = new Vector3(Weapon.transform.localScale.x, Weapon.transform.localScale.y, Weapon.transform.localScale.z);
+					Vector3 s = Weapon.transform.localScale;
 					Weapon.transform.parent = child;
 					Weapon.transform.localScale = s;
 				}
@@ -806,12 +806,12 @@ public class GameManager : MonoBehaviour {
 		LookAt = new Vector3 (0, 0, 0);
 		for (int i = 0; i < 3; i++)
 		{
-			powerupStruct usp = new powerupStruct();
-			usp.name = eInventoryItem.INV_NONE;
-			usp.count = 0;
-			usp.enabled = true;
-			usp.bossEnabled = true;
-			m_powerUps.Add(usp);
+			powerupStruct slot = new powerupStruct();
+			slot.name = eInventoryItem.INV_NONE;
+			slot.count = 0;
+			slot.enabled = true;
+			slot.bossEnabled = true;
+			m_powerUps.Add(slot);
 		}
 	}
 	
@@ -847,23 +847,23 @@ public class GameManager : MonoBehaviour {
 		if (OnLevelUpPercentageChanged != null)
 		{
 			bool bMaxLevel = false;
-			float BaseKills = m_iBaseKills + m_iBrainlingCount;
+			float kills = m_iBaseKills + m_iBrainlingCount;
 			float Start = 0;
 			float End = LEVEL2_KILLS;
 
-			if (BaseKills >= LEVEL3_KILLS)
+			if (kills >= LEVEL3_KILLS)
 			{
 				Start = LEVEL3_KILLS;
 				End = int.MaxValue;
 				bMaxLevel = true;
 			}
-			else if (BaseKills >= LEVEL2_KILLS)
+			else if (kills >= LEVEL2_KILLS)
 			{
 				Start = LEVEL2_KILLS;
 				End = LEVEL3_KILLS;
 			}
 
-			OnLevelUpPercentageChanged((BaseKills - Start) / (End - Start), bMaxLevel);
+			OnLevelUpPercentageChanged((kills - Start) / (End - Start), bMaxLevel);
 		}
 	}
 
@@ -871,21 +871,21 @@ public class GameManager : MonoBehaviour {
 	{
 		float fKills = m_iBaseKills + m_iBrainlingCount;
 
-		int numPasses = 1;
+		int level = 1;
 
 		if (m_iBaseHealth <= 1 && fKills >= LEVEL2_KILLS)
 		{
-			numPasses = 2;
+			level = 2;
 		}
 		else if (m_iBaseHealth <= 2 && fKills >= LEVEL3_KILLS)
 		{
-			numPasses = 3;
+			level = 3;
 		}
 
-		if(numPasses > 1)
+		if(level > 1)
 		{
 			m_iBaseHealth += 1;
-			FindObjectOfType<PlayerCharacter>().SetHealth(numPasses);
+			FindObjectOfType<PlayerCharacter>().SetHealth(level);
 			Globals.m_pauseTimeScale = 0;
 			AwardTracker.Instance.LogEvent("UPGRADE_CHARACTER");
 			if(m_character == eInventoryItem.INV_TURRET)
@@ -901,7 +901,7 @@ public class GameManager : MonoBehaviour {
 				AwardTracker.Instance.LogEvent("JUMBO_LEVELUP");
 			}
 			AwardTracker.Instance.ForceSaveEvents();
-			Globals.GetStats().SetValue(InventoryManager.Instance.GetInventoryID(GetCharacter()) + "_HEALTH", numPasses.ToString());
+			Globals.GetStats().SetValue(InventoryManager.Instance.GetInventoryID(GetCharacter()) + "_HEALTH", level.ToString());
 			UpdateKills();
 
 			NUBroadcastMessenger<string>.Broadcast("MsgLevelUp", "MsgLevelUp");
