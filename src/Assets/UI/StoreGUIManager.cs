@@ -44,18 +44,18 @@ public class StoreGUIManager : MonoBehaviour
 	}
 
 	// an owned character or weapon was picked, or a powerup bought
-	public void HandlePurchasedItem(InventoryEventData item)
+	public void HandlePurchasedItem(InventoryEventData data)
 	{
-		switch (InventoryManager.Instance.GetInventoryType(item.item))
+		switch (InventoryManager.Instance.GetInventoryType(data.item))
 		{
 		case eInventoryType.TYPE_CHARACTER:
-			gm.SetCharacter(item.item);
+			gm.SetCharacter(data.item);
 			break;
 		case eInventoryType.TYPE_WEAPON:
-			gm.SetWeapon(item.item);
+			gm.SetWeapon(data.item);
 			break;
 		case eInventoryType.TYPE_POWERUP:
-			gm.SetPowerupAt(GetPowerupCount(), item.item, 1);
+			gm.SetPowerupAt(GetPowerupCount(), data.item, 1);
 			break;
 		}
 	}

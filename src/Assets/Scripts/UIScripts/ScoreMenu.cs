@@ -16,10 +16,10 @@ public class ScoreMenu : MonoBehaviour {
 	public void HandlePlayAgain( string msg ) {
 		GameObject.FindObjectOfType<GameManager>().ResetStats();
 		
-        GameObject tmp = GameObject.Find("UIRoot");
-        if( tmp )
+        GameObject uiRoot = GameObject.Find("UIRoot");
+        if( uiRoot )
         {
-            Destroy(tmp);
+            Destroy(uiRoot);
         }
         
         GameObject UIman = GameObject.Find("UIManager");
