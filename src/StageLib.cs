@@ -50,7 +50,7 @@ public class StageLib : MonoBehaviour
         int diff_internal = diff;
 
         if (type == eAssetType.TUTORIAL)
-            diff_internal = (int)Random.Range(diff, 0.5f + Globals.m_iDifficulty);
+            diff_internal = (int)Random.Range(diff, 0.5f + Globals.m_fDifficulty);
 
         switch (diff_internal)
         {

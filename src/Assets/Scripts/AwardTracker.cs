@@ -92,10 +92,10 @@ public class AwardTracker : NUSingletonMonoBehaviour<AwardTracker> {
 						}
 					}
 					if (!found) {
-						IAchievement r = Social.CreateAchievement ();
-						r.id = awardName;
-						r.percentCompleted = 100;
-						r.ReportProgress (result => { });
+						IAchievement ach = Social.CreateAchievement ();
+						ach.id = awardName;
+						ach.percentCompleted = 100;
+						ach.ReportProgress (result => { });
 					}
 				}
 			}
@@ -262,9 +262,9 @@ public class AwardTracker : NUSingletonMonoBehaviour<AwardTracker> {
 		m_fTimeSinceNameCheck += Time.deltaTime;
 		if (m_fTimeSinceNameCheck > 1.0f) {
 			m_fTimeSinceNameCheck = 0f;
-			string s_temp=null;
-			if (s_temp!=null && m_name != s_temp) {
-				SetPlayer(s_temp);
+			string playerName=null;
+			if (playerName!=null && m_name != playerName) {
+				SetPlayer(playerName);
 			}
 		}
 	}

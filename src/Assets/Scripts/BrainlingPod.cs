@@ -101,10 +101,10 @@ public class BrainlingPod : MonoBehaviour {
 		m_spline = (SplineController)gameObject.AddComponent("SplineController");
 		SetPath(bossSequence[0].Path, bossSequence[0].Duration, -1);
 
-		Transform transform = this.transform;
-		for (transform = this.transform; transform != null && transform.GetComponent<IslandScript>() == null; transform = transform.parent);
+		Transform current = this.transform;
+		for (current = this.transform; current != null && current.GetComponent<IslandScript>() == null; current = current.parent);
 		
-		island = transform.GetComponent<IslandScript>();
+		island = current.GetComponent<IslandScript>();
 		island.m_bHasBoss = true;
 		
 		if( !Globals.g_useProjectors )

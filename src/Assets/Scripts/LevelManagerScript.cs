@@ -26,7 +26,7 @@ public class LevelManagerScript : MonoBehaviour
 	{
 		gm = FindObjectOfType<GameManager>();
 		m_roots = GetComponentsInChildren<StageRoot>();
-		Globals.m_iDifficulty = 0.0f;
+		Globals.m_fDifficulty = 0.0f;
 		gm.LevelStart();
 	}
 

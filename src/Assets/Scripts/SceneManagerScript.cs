@@ -16,10 +16,8 @@ public class SceneManagerScript : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		int i = 0;
-		foreach( CameraInfo tmp in cameraSelector ) {
-			NUBroadcastMessenger<string>.AddListener( tmp.msg, new Callback<string>(SelectCamera));
-			i++;
+		foreach( CameraInfo info in cameraSelector ) {
+			NUBroadcastMessenger<string>.AddListener( info.msg, new Callback<string>(SelectCamera));
 		}
 		
 		if( msgStartup != string.Empty ) {
@@ -29,9 +27,9 @@ public class SceneManagerScript : MonoBehaviour {
 
 	private void SelectCamera(string msg) {
 		CameraInfo selectedCameraInfo = null;
-		foreach( CameraInfo tmp in cameraSelector ) {
-			if( tmp.msg == msg ) {
-				selectedCameraInfo = tmp;
+		foreach( CameraInfo info in cameraSelector ) {
+			if( info.msg == msg ) {
+				selectedCameraInfo = info;
 			}
 		}
 		if( selectedCameraInfo.useTransition ) {
@@ -56,8 +54,8 @@ public class SceneManagerScript : MonoBehaviour {
 	
 	void OnDestroy()	
 	{
-		foreach( CameraInfo tmp in cameraSelector ) {
-			NUBroadcastMessenger<string>.RemoveListener(tmp.msg, new Callback<string>(SelectCamera));
+		foreach( CameraInfo info in cameraSelector ) {
+			NUBroadcastMessenger<string>.RemoveListener(info.msg, new Callback<string>(SelectCamera));
 		}
 	}
 }

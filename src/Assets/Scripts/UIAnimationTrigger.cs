@@ -11,8 +11,8 @@ public class UIAnimationTrigger : MonoBehaviour {
 	
 	void Awake() {
 		// register all callbacks
-		foreach( TriggerInfo tmp in triggerMessages ) {
-			NUBroadcastMessenger<string>.AddListener( tmp.msg, new Callback<string>(Trigger));
+		foreach( TriggerInfo info in triggerMessages ) {
+			NUBroadcastMessenger<string>.AddListener( info.msg, new Callback<string>(Trigger));
 		}
 	}
 	// Use this for initialization
@@ -23,9 +23,9 @@ public class UIAnimationTrigger : MonoBehaviour {
 	private void Trigger(string msg) {
 			// which message is this?
 		TriggerInfo selectedInfo = null;
-		foreach( TriggerInfo tmp in triggerMessages ) {
-			if( tmp.msg == msg ) {
-				selectedInfo = tmp;
+		foreach( TriggerInfo info in triggerMessages ) {
+			if( info.msg == msg ) {
+				selectedInfo = info;
 				break;
 			}
 		}
@@ -41,8 +41,8 @@ public class UIAnimationTrigger : MonoBehaviour {
 	
 	void OnDestroy()	
 	{
-		foreach( TriggerInfo tmp in triggerMessages ) {
-			NUBroadcastMessenger<string>.RemoveListener(tmp.msg, new Callback<string>(Trigger));
+		foreach( TriggerInfo info in triggerMessages ) {
+			NUBroadcastMessenger<string>.RemoveListener(info.msg, new Callback<string>(Trigger));
 		}
 	}
 }

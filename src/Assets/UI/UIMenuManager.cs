@@ -21,7 +21,6 @@ public class UIMenuManager : MonoBehaviour {
     // Initialize references
     void Start()
     {
-        int nObjectCount = 0;
         foreach (MenuInfo menuInfo in menuList)
         {
             // let us be notified when this scene is activated
@@ -35,7 +34,6 @@ public class UIMenuManager : MonoBehaviour {
             {
                 menuInfo.sceneRoot.SetActive(false);
             }
-            nObjectCount++;
         }
     }
 

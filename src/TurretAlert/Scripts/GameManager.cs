@@ -611,13 +611,13 @@ public class GameManager : MonoBehaviour {
 	{
 		m_iNumberOfIslandsComplete++;
 		LevelManagerScript manager = FindObjectOfType(typeof(LevelManagerScript)) as LevelManagerScript;
-		Globals.m_iDifficulty = ((float)m_iNumberOfIslandsComplete / manager.GetNumStageRoots());
+		Globals.m_fDifficulty = ((float)m_iNumberOfIslandsComplete / manager.GetNumStageRoots());
 		Globals.ENEMY_PROJECTILE_SPEED = 0.1f + Mathf.Min(0.25f, m_iNumberOfIslandsComplete / 250.0f);
 	}
 
 	public int GetDifficulty()
 	{
-		return (int)Globals.m_iDifficulty;
+		return (int)Globals.m_fDifficulty;
 	}
 
 	private void LoadCharacter()

@@ -11,7 +11,7 @@ public class Globals : MonoBehaviour {
 	public static float    m_pauseTimeScale           = 1.0f;
 	public static float    m_fxTimeScale              = 1.0f;
 	public static float    ENEMY_PROJECTILE_SPEED     = 0.15f;
-	public static float    m_iDifficulty              = 1.0f;
+	public static float    m_fDifficulty              = 1.0f;
 	public static float    gCameraShakeMag            = 0.2f;
 	public static GameObject g_screenFlash;
 	public static bool g_firstIsland = true;

@@ -125,17 +125,17 @@ public class EnemyScript : TouchableObject {
 		base.NotifyShot(damage, chainCount);
 
 		//Instantiate a bonus
-		Pickup temp;
+		Pickup bonus;
 		if ( Random.Range(0.0f, 1.0f) > 0.5f)
 		{
-			temp = (Pickup)Instantiate(pickup);
+			bonus = (Pickup)Instantiate(pickup);
 		}
 		else
 		{
-			temp = (Pickup)Instantiate(pickup2);
+			bonus = (Pickup)Instantiate(pickup2);
 		}
-		temp.transform.position = transform.position;
-		temp.transform.parent = transform.parent;
+		bonus.transform.position = transform.position;
+		bonus.transform.parent = transform.parent;
 		ShowDamage(damage);
 		m_iHit += damage; 
 	}
@@ -220,7 +220,7 @@ public class EnemyScript : TouchableObject {
 			AnimatorStateInfo info = anim.GetCurrentAnimatorStateInfo(0);
 			if (info.IsName("Fire"))
 			{
-				anim.speed = FireSpeed * Mathf.Min(1.8f, 1.0f + Globals.m_iDifficulty/3.0f);
+				anim.speed = FireSpeed * Mathf.Min(1.8f, 1.0f + Globals.m_fDifficulty/3.0f);
 			}
 			else
 			{
@@ -299,7 +299,7 @@ public class EnemyScript : TouchableObject {
 		if (TrackingEvent != string.Empty)
 			NUSingletonMonoBehaviour<AwardTracker>.Instance.LogEvent(TrackingEvent);
 		
-		SplineController spline = (SplineController)gameObject.GetComponent<SplineController>();
+		SplineController spline = gameObject.GetComponent<SplineController>();
 		if (spline != null)
 			spline.Reset();
 		

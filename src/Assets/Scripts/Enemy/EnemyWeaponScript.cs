@@ -21,8 +21,8 @@ public class EnemyWeaponScript : MonoBehaviour {
 
 	public void ShootWeapon() {
 		m_projInstance = (Projectile)Instantiate(m_projectile);
-		Vector3 m_pos = (muzzle ? muzzle.transform.position : transform.position);
-		m_projInstance.transform.position    = m_pos;
+		Vector3 pos = (muzzle ? muzzle.transform.position : transform.position);
+		m_projInstance.transform.position    = pos;
 		m_projInstance.transform.parent      = transform.root;
 		m_projInstance.Shoot(Camera.main.transform.position - m_projInstance.transform.position);
 

@@ -23,8 +23,7 @@ public class HitSprite : MonoBehaviour {
 		m_speed = speed;
 
 		Texture2D texture = (Texture2D)Resources.Load(name);
-        Sprite sprite = new Sprite();
-        sprite = Sprite.Create(texture, new Rect(0,0,256,128), new Vector2(0.5f,0.5f));
+        Sprite sprite = Sprite.Create(texture, new Rect(0,0,256,128), new Vector2(0.5f,0.5f));
 
 		SpriteRenderer spriteRenderer = gameObject.GetComponent<SpriteRenderer>();
 		spriteRenderer.sprite = sprite;
