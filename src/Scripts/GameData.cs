@@ -245,8 +245,7 @@ public class GameData : MonoBehaviour
 		
 		try
 		{
-			int result	= System.Convert.ToInt32(value);
-			return result;
+			return System.Convert.ToInt32(value);
 		}
 		catch
 		{

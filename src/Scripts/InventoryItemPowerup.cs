@@ -19,9 +19,9 @@ public class InventoryItemPowerup : InventoryItem
 		{
 			base.HandleOnClick(g);			
 			
-			UIStoreScript app = FindObjectOfType<UIStoreScript>();
+			UIStoreScript store = FindObjectOfType<UIStoreScript>();
 			
-			app.StartPurchase(inventoryName, false);
+			store.StartPurchase(inventoryName, false);
 		}
 	}	
 
@@ -46,8 +46,8 @@ public class InventoryItemPowerup : InventoryItem
 		
 		FindObjectOfType<StoreGUIManager>().HandlePurchasedItem(item_data);
 		
-		Spin app = GetComponentInChildren<Spin>();
-		app.Powerup();
+		Spin spin = GetComponentInChildren<Spin>();
+		spin.Powerup();
 	}
 
 	public override void PurchaseFail()

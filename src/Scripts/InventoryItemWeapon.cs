@@ -26,9 +26,9 @@ public class InventoryItemWeapon : InventoryItemPermanent
 
 	public void HandleUpgrade()
 	{
-		UIStoreScript app = FindObjectOfType<UIStoreScript>();
+		UIStoreScript store = FindObjectOfType<UIStoreScript>();
 		
-		app.StartPurchase(inventoryName, true);
+		store.StartPurchase(inventoryName, true);
 	}
 	
 	public override void UpdateStatus()
@@ -138,8 +138,8 @@ public class InventoryItemWeapon : InventoryItemPermanent
 			AwardTracker.Instance.ForceSaveEvents();
 		}
 		
-		Spin app = GetComponentInChildren<Spin>();
-		app.Powerup();
+		Spin spin = GetComponentInChildren<Spin>();
+		spin.Powerup();
 		
 		ParticleSystem ps = GetComponentInChildren<ParticleSystem>();
 		if (ps != null)

@@ -16,20 +16,20 @@ struct InventoryDataStruct
 	public int  price2;
 	public int  price3;
 
-	public InventoryDataStruct(string a, string b, string c, string d, string e, eInventoryType f, eProducts g, eProducts h, eProducts i, int j, int k, int l)
+	public InventoryDataStruct(string name, string path, string staticPrefab, string sprite, string spriteSmall, eInventoryType type, eProducts level1, eProducts level2, eProducts level3, int price, int price2, int price3)
 	{
-		name = a;
-		path = b;
-		static_prefab = c;
-		sprite = d;
-		sprite_sm = e;
-		type = f;
-		level1 = g;
-		level2 = h;
-		level3 = i;
-		price = j;
-		price2 = k;
-		price3 = l;
+		this.name = name;
+		this.path = path;
+		static_prefab = staticPrefab;
+		this.sprite = sprite;
+		sprite_sm = spriteSmall;
+		this.type = type;
+		this.level1 = level1;
+		this.level2 = level2;
+		this.level3 = level3;
+		this.price = price;
+		this.price2 = price2;
+		this.price3 = price3;
 	}
 }
 
@@ -38,10 +38,10 @@ struct ProductIdStruct
 	public string name;
 	public string id;
 
-	public ProductIdStruct(string a, string b)
+	public ProductIdStruct(string name, string id)
 	{
-		name = a;
-		id = b;
+		this.name = name;
+		this.id = id;
 	}
 }
 
@@ -160,8 +160,7 @@ public class InventoryManager : NUSingletonMonoBehaviour<InventoryManager>
 	public int GetInventoryCount(eInventoryItem name)
 	{
 		string productName = ProductToProductName(inventoryData[(int)name].level1);
-		int count = local.GetValueAsInt(productName);
-		return count;
+		return local.GetValueAsInt(productName);
 	}
 
 	public bool ConsumeInventory(eInventoryItem name)

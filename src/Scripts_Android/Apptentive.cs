@@ -21,7 +21,7 @@ public class Apptentive : NUSingletonMonoBehaviour<Apptentive>
 		{
 			using(AndroidJavaObject currentActivity = UnityPlayerClass.GetStatic<AndroidJavaObject>("currentActivity"))
 			{
-				bool success = AnalyticsClass.CallStatic<bool>("engage", new object[] { currentActivity, event_name });
+				AnalyticsClass.CallStatic<bool>("engage", new object[] { currentActivity, event_name });
 			}
 		}
 	}

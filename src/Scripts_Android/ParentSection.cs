@@ -16,8 +16,8 @@ public class ParentSection : MonoBehaviour
 	                                      float textColorA,
 	                                      float BGColorR,
 	                                      float BGColorG,
-	                                      float BGTextColorB,
-	                                      float BGTextColorA)
+	                                      float BGColorB,
+	                                      float BGColorA)
 	{
 	}
 	

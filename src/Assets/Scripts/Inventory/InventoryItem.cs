@@ -57,8 +57,7 @@ public class InventoryItem : MonoBehaviour {
 		UI2DSprite sprite = transform.Find("Item").GetComponent<UI2DSprite>();
 		if(sprite)
 		{
-			Sprite temp = Resources.Load<Sprite> (im.GetSpritePath(inventoryName));
-			sprite.sprite2D = temp;
+			sprite.sprite2D = Resources.Load<Sprite> (im.GetSpritePath(inventoryName));
 			sprite.MarkAsChanged();
 			sprite.MakePixelPerfect();
 		} 

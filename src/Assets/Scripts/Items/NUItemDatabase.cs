@@ -19,8 +19,8 @@ public class NUItemDatabase : NUSingleton<NUItemDatabase>
 
         Debug.Log("--- CATEGORY:FOOD       ---");
         Debug.Log("---------------------------");
-        List<NUItem> items = GetItemsByCategory("food");
-        foreach (NUItem item in items)
+        List<NUItem> foodItems = GetItemsByCategory("food");
+        foreach (NUItem item in foodItems)
         {
             Debug.Log("-- Item Name " + item.name);
         }
@@ -28,8 +28,8 @@ public class NUItemDatabase : NUSingleton<NUItemDatabase>
         Debug.Log("---------------------------");
         Debug.Log("--- CATEGORY:ACCESSORIES---");
         Debug.Log("---------------------------");
-        List<NUItem> items2 = GetItemsByCategory("accessories");
-        foreach (NUItem item in items2)
+        List<NUItem> accessoryItems = GetItemsByCategory("accessories");
+        foreach (NUItem item in accessoryItems)
         {
             Debug.Log("-- Item Name " + item.name);
         }

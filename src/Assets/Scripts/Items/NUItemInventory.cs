@@ -28,8 +28,8 @@ public class NUItemInventory : NUSingleton<NUItemInventory>
         Debug.Log("---------------------------");
         Debug.Log("--- CATEGORY:ACCESSORIES---");
         Debug.Log("---------------------------");
-        List<NUItem> items1 = GetItemsByCategory("accessories");
-        foreach (NUItem item in items1)
+        List<NUItem> accessoryItems = GetItemsByCategory("accessories");
+        foreach (NUItem item in accessoryItems)
         {
             Debug.Log("-- Item Name " + item.name);
         }
@@ -45,8 +45,8 @@ public class NUItemInventory : NUSingleton<NUItemInventory>
         Debug.Log("---------------------------");
         Debug.Log("--- EQUIP TEST          ---");
         Debug.Log("---------------------------");
-        List<NUItem> items2 = GetEquippedItemsByCagetory("accessories");
-        foreach (NUItem item in items2)
+        List<NUItem> equippedAccessories = GetEquippedItemsByCagetory("accessories");
+        foreach (NUItem item in equippedAccessories)
         {
             Debug.Log("-- Item Name " + item.name);
         }
@@ -54,8 +54,8 @@ public class NUItemInventory : NUSingleton<NUItemInventory>
         Debug.Log("---------------------------");
         Debug.Log("--- EQUIP TEST LEFT ARM ---");
         Debug.Log("---------------------------");
-        NUItem item1 = GetEquippedItemBySocket("r_arm");
-        Debug.Log("-- Item Name " + item1.name);
+        NUItem rightArmItem = GetEquippedItemBySocket("r_arm");
+        Debug.Log("-- Item Name " + rightArmItem.name);
 
     }
 
@@ -355,12 +355,12 @@ public class NUItemInventory : NUSingleton<NUItemInventory>
         return equipedItemsList;
     }
 
-    public List<NUItem> GetEquippedItemsByCagetory(string id)
+    public List<NUItem> GetEquippedItemsByCagetory(string category)
     {
         List<NUItem> equipedItemsList = new List<NUItem>();
         foreach (NUInventorySlot slot in equipmentSlots)
         {
-           if(slot.category == id)
+           if(slot.category == category)
            {
                 NUItem item = equipedItems[slot];
                 if (item != null)
@@ -437,8 +437,7 @@ public class NUItemInventory : NUSingleton<NUItemInventory>
 
     public void AddItem(NUItem item)
     {
-        bool exist = ItemExist(item.id);
-        if (exist)
+        if (ItemExist(item.id))
         {
             itemCounts[item] = itemCounts[item] + 1;
         }

@@ -9,13 +9,13 @@ public class Target : MonoBehaviour
 	
 	void Update()
 	{
-		Vector3 targetPos = (target_obj.position - transform.position);
+		Vector3 toTarget = (target_obj.position - transform.position);
 		
-		Quaternion rotation = Quaternion.LookRotation(targetPos);
+		Quaternion rotation = Quaternion.LookRotation(toTarget);
 		transform.rotation = Quaternion.Slerp(transform.rotation, rotation, Rotate_speed * Time.deltaTime);
 		
 		// Used for in-editor raycast debugging
-		Debug.DrawRay(transform.position, targetPos, Color.green);
+		Debug.DrawRay(transform.position, toTarget, Color.green);
 		
 	}
 }

@@ -3,7 +3,7 @@ using UnityEngine;
 public class PowerupHeadStart : Powerup
 {
     private int m_islandCount; //Current Island working on
-    private int m_lastIslandCount; //Island player started at.
+    private int m_startIslandCount; //Island player started at.
     private LevelManagerScript level;
     private GameManager game;
 
@@ -21,7 +21,7 @@ public class PowerupHeadStart : Powerup
         level = GameObject.FindObjectOfType<LevelManagerScript>();
         game = GameObject.FindObjectOfType<GameManager>();
         m_islandCount = game.GetNumberOfCompleteIslands();
-        m_lastIslandCount = m_islandCount;
+        m_startIslandCount = m_islandCount;
 
         Projectile[] p = GameObject.FindObjectsOfType<Projectile>();
         foreach (Projectile pro in p)
@@ -53,14 +53,14 @@ public class PowerupHeadStart : Powerup
         if (game.GetNumberOfCompleteIslands() == m_islandCount && level.ForceIslandComplete())
         {
             m_islandCount++;
-            SoundManager.Instance.Play("Audio/SFX/sfxHeadStart", 0.8f + 0.1f * (float)(m_islandCount-m_lastIslandCount));
+            SoundManager.Instance.Play("Audio/SFX/sfxHeadStart", 0.8f + 0.1f * (m_islandCount-m_startIslandCount));
             delay = 1.0f;
         }
     }
 
     public override bool IsComplete()
     {
-        if (m_islandCount > (m_lastIslandCount+2))
+        if (m_islandCount > (m_startIslandCount+2))
         {
             return true;
         }
