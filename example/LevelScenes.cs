@@ -45,7 +45,7 @@ public static partial class Scenes
 			Engine.Prefab("Prefabs/Powerups/" + name, () => Node(name, null, typeof(Spin), typeof(MeshRenderer)));
 		}
 
-		Projectile projectile = Engine.Asset(() =>
+		s_projectile = Engine.Asset(() =>
 		{
 			GameObject go = Node("Projectile", null, typeof(Projectile), typeof(MeshRenderer), typeof(SphereCollider));
 			go.GetComponent<SphereCollider>().radius = 0.3f;
@@ -54,11 +54,10 @@ public static partial class Scenes
 			Node("boom", go.transform, typeof(ParticleSystem));
 			return go;
 		}).GetComponent<Projectile>();
-		s_projectile = projectile;
 		s_enemyWeapon = Engine.Asset(() =>
 		{
 			GameObject go = Node("BrainBlaster", null, typeof(EnemyWeaponScript), typeof(MeshRenderer));
-			go.GetComponent<EnemyWeaponScript>().m_projectile = projectile;
+			go.GetComponent<EnemyWeaponScript>().m_projectile = s_projectile;
 			GameObject muzzle = Node("Muzzle", go.transform);
 			Node("Flash", muzzle.transform, typeof(MeshRenderer));
 			go.GetComponent<EnemyWeaponScript>().muzzle = muzzle;

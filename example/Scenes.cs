@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 
 // The scenes and prefabs the game loads, built as the Unity editor would have laid them out:
-// each first-commit script on the object it belongs to, with the children and fields it looks up.
+// each script on the object it belongs to, with the children and fields it looks up.
 public static partial class Scenes
 {
 	public static void Register()
@@ -15,8 +15,7 @@ public static partial class Scenes
 		{
 			foreach (string level in field.GetValue(null) as string[] ?? new string[0])
 			{
-				string name = level;
-				Engine.Scene(name, () => Island(name));
+				Engine.Scene(level, () => Island(level));
 			}
 		}
 		Prefabs();

@@ -190,11 +190,6 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public ContactPoint[] contacts;
-
-		public GameObject gameObject
-		{
-			get { return collider.gameObject; }
-		}
 	}
 
 	// Raycasts against collider bounds; moves rigidbodies; sends OnTriggerEnter or
@@ -304,12 +299,6 @@ namespace UnityEngine
 		Material m_instance;
 		Renderer m_owner;
 
-		public Material sharedMaterial
-		{
-			get { return m_shared; }
-			set { m_shared = value; m_instance = null; }
-		}
-
 		// As in Unity, the first use makes this renderer's own copy of its material.
 		public Material material
 		{
@@ -348,14 +337,13 @@ namespace UnityEngine
 	{
 	}
 
-	// An animator state as the host defines it from a clip: its length, whether it loops, the
-	// state it goes to when it ends, and its animation events (a time and a method to call).
+	// An animator state as the host defines it from a clip: its length, whether it loops, and
+	// its animation events (a time and a method to call).
 	public class AnimatorState
 	{
 		public string name;
 		public float length = 1.0f;
 		public bool loop;
-		public string next;
 		public readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
 
 		public AnimatorState Event(float time, string method)
@@ -384,7 +372,7 @@ namespace UnityEngine
 	}
 
 	// Plays states by trigger: a trigger that names a state goes to it on the next update; a
-	// state that doesn't loop goes on to its next state (the first state by default) at its end.
+	// state that doesn't loop goes on to the first state at its end.
 	// Each update ends with the IK pass: OnAnimatorIK on the object's scripts.
 	public class Animator : Behaviour
 	{
@@ -503,7 +491,7 @@ namespace UnityEngine
 				}
 				else
 				{
-					Enter(State(state.next) ?? states[0]);
+					Enter(states[0]);
 				}
 			}
 			m_ikPass = true;

@@ -521,10 +521,7 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject s, Transform parent, Dictionary<Object, Object> map, List<KeyValuePair<Component, Component>> pairs)
 		{
-			int build = s_buildDepth;
-			s_buildDepth = 1;
 			GameObject d = new GameObject(s.name);
-			s_buildDepth = build;
 			d.m_activeSelf = s.m_activeSelf;
 			d.tag = s.tag;
 			map[s] = d;

@@ -592,7 +592,6 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float Infinity = float.PositiveInfinity;
 		public const float Deg2Rad = (float)(Math.PI / 180.0);
 		public static readonly float Epsilon = float.Epsilon;
 
@@ -647,12 +646,10 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static int s_Seed = Environment.TickCount;
-		private static System.Random s_Rng = new System.Random(s_Seed);
+		private static System.Random s_Rng = new System.Random(Environment.TickCount);
 
 		public static void InitState(int seed)
 		{
-			s_Seed = seed;
 			s_Rng = new System.Random(seed);
 		}
 

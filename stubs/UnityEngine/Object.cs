@@ -69,11 +69,6 @@ namespace UnityEngine
 			return Engine.Clone(original, position, rotation);
 		}
 
-		public static T Instantiate<T>(T original) where T : Object
-		{
-			return (T)Engine.Clone(original, null, null);
-		}
-
 		public static void Destroy(Object obj)
 		{
 			Engine.Destroy(obj, 0);
@@ -367,11 +362,6 @@ namespace UnityEngine
 			return m_gameObject.GetComponent<T>();
 		}
 
-		public T[] GetComponents<T>()
-		{
-			return m_gameObject.GetComponents<T>();
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			return m_gameObject.GetComponentInChildren<T>();
@@ -466,11 +456,6 @@ namespace UnityEngine
 		public void CancelInvoke()
 		{
 			Engine.CancelInvoke(this, null);
-		}
-
-		public void CancelInvoke(string methodName)
-		{
-			Engine.CancelInvoke(this, methodName);
 		}
 	}
 

@@ -3,12 +3,6 @@ using Xunit;
 
 public class RunTests : GameTest
 {
-	static bool Active(string name)
-	{
-		GameObject go = GameObject.Find(name);
-		return go != null && go.activeInHierarchy;
-	}
-
 	[Fact]
 	public void PlayGoesThroughTheTransitionToALevelWithItsStagesCharacterWeaponAndHudThenCountsDown()
 	{
