@@ -21,7 +21,6 @@ public class PlayerCharacter : MonoBehaviour
 	int m_shield = 0;
     public bool shield {get { return m_shield >0; } }
 	int m_health = 0;
-	int m_interpFrames = 0;
 	
 	void Start () 
 	{
@@ -231,7 +230,6 @@ public class PlayerCharacter : MonoBehaviour
 		
 		if(m_bInterp)
 		{
-			m_interpFrames++;
 			m_ArmTarget.target_obj.transform.position = m_ArmTargetPos;
 		}
 	}
