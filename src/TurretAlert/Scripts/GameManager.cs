@@ -931,7 +931,7 @@ public class GameManager : MonoBehaviour {
 
 	void Update()
 	{
-		if (Input.GetKeyDown (KeyCode.W))
+		if (Input.GetKeyDown (KeyCode.W) && m_bPlaying)
 		{
 			PlayerWon();
 		}
