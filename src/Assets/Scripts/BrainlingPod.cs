@@ -342,8 +342,8 @@ public class BrainlingPod : MonoBehaviour {
 				m_bInterpActive = false;
 			
 			else {
-				transform.position= Vector3.Slerp(m_originalPos, m_targetPos, i);;
-				transform.eulerAngles = Vector3.Slerp(m_originalRot, m_targetRot, i);
+				transform.position= Vector3.Lerp(m_originalPos, m_targetPos, i);;
+				transform.rotation = Quaternion.Slerp(Quaternion.Euler(m_originalRot), Quaternion.Euler(m_targetRot), i);
 			}
 			
 		}
