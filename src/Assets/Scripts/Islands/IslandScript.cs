@@ -84,9 +84,9 @@ return false;
 
     if (!Globals.g_firstIsland)
     {
-      int islandattack = Random.Range(0, 5);
+      int islandattack = Random.Range(0, 6);
       while (islandattack == Globals.lastAttack) {
-        islandattack = Random.Range(0, 5);
+        islandattack = Random.Range(0, 6);
       }
 
       Globals.lastAttack = islandattack;
