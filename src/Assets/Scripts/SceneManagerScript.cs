@@ -33,7 +33,7 @@ public class SceneManagerScript : MonoBehaviour {
 			}
 		}
 		if( selectedCameraInfo.useTransition ) {
-			if( transition == null ) {
+			if( string.IsNullOrEmpty(transition) ) {
 				Debug.LogWarning("No transition was set in the SceneManagerScript.");
 			}
 			else {
