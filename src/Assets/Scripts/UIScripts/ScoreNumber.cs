@@ -28,7 +28,8 @@ public class ScoreNumber : MonoBehaviour
 
         if (delay > 0)
         {
-            delay -= Time.fixedDeltaTime;
+            delay -= (float)DateTime.Now.Subtract(m_lastTime).TotalSeconds;
+            m_lastTime = DateTime.Now;
 
             if (delay <= 0)
             {
