@@ -110,6 +110,8 @@ public class TutorialManager : MonoBehaviour, IslandTriggerInterface
 
 	public void Stop()
 	{
+		if ( bWasTapDown ) { input.DoDemoTouchUp(); }
+
 		bWasTapDown = false;
 		bTapDown	=false;
 		renderer.enabled = false;
