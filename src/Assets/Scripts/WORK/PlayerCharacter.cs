@@ -64,6 +64,10 @@ public class PlayerCharacter : MonoBehaviour
 		{
 			 StartCoroutine("ContinueShoot");
 		}
+		else if(m_targets.Count > 0 && m_targets[0] == null)
+		{
+			m_targets.Clear();
+		}
 		else if(m_targets.Count > 0)
 		{
 			m_ArmTargetPos = m_targets[0].transform.position;
