@@ -225,7 +225,7 @@ public class NUItemDatabase : NUSingleton<NUItemDatabase>
         items.Add(item);
 
         item = new NUItem();
-        item.id = "accessories10";
+        item.id = "accessories11";
         item.name = "Fire Axe";
         item.description = "Sharp...cuts things with fire!";
         item.assetBundleName = "accessories02.assetBundle";
